@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection ;
 using System.Windows.Forms;
+using NORVIDOR_4312SP_2.__Firmware_Flasher;
 
 namespace OBBERA.__Firmware_Flasher
 {

@@ -2,6 +2,7 @@ using System;
 
 // user libraries
 using System.IO;
+using NORVIDOR_4312SP_2.__Firmware_Flasher;
 
 namespace OBBERA.__Firmware_Flasher
 {
