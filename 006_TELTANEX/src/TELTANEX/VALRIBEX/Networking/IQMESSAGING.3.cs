@@ -324,7 +324,7 @@ namespace TELTANEX.VALRIBEX.Networking
         public bool SendGetObjectListInfo(OBJ_DATA[] ObjList, IQNetAddress Dest,
          IQNetAddress Src, ushort Flags)
         {
-            IQFRAME Frame = CreateFrame(METHODS.IQMSG_SETOBJECTLIST, Dest, Src, Flags);
+            IQFRAME Frame = CreateFrame(METHODS.IQMSG_GETOBJECTLIST, Dest, Src, Flags);
             Frame.Header.Flags = Frame.Header.Flags | FLAGS.IQMSGFLAG_INFORMATION;
             M_IQINFO_GETOBJECTLIST Payload = new M_IQINFO_GETOBJECTLIST();
             Payload.ObjList = (OBJ_DATA[])ObjList.Clone();
@@ -560,7 +560,7 @@ namespace TELTANEX.VALRIBEX.Networking
             IQFRAME Frame = CreateFrame(METHODS.IQMSG_UNSUBSCRIBEEVENTLOG, Dest, Src, Flags);
             M_IQDATA_UNSUBSCRIBEEVENTLOG Payload = new M_IQDATA_UNSUBSCRIBEEVENTLOG();
             Payload.InterestMask = InterestMask;
-            return SendFrame(Frame, null);
+            return SendFrame(Frame, Payload);
         }
         #endregion "ASCII Logs"
 
@@ -753,6 +753,7 @@ namespace TELTANEX.VALRIBEX.Networking
         private void DiscoTimeOutCheck()
         {
             DiscoTimeOutHandler DiscoTimeOutCheckHandler;
+            if (ag == null) return;
             foreach (Delegate Instance in ag.GetInvocationList())
             {
                 DiscoTimeOutCheckHandler = (DiscoTimeOutHandler)Instance;

@@ -777,53 +777,5 @@ namespace TELTANEX.VALRIBEX.Networking
 		}
 		#endregion
 		#endregion
-
-		#region Custom Message and event Delegates
-		public delegate void ReceiveRequestEventLogInfoHandler(IQFRAME frame);
-		public event ReceiveRequestEventLogInfoHandler ReceiveRequestEventLogInfo
-		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add
-			{
-				cr += value;
-			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove
-			{
-				cr -= value;
-			}
-		}
-
-		public delegate void HandleCustomMessageHandler(IQFRAME frame);
-		public event HandleCustomMessageHandler HandleCustomMessage
-		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add
-			{
-				cs += value;
-			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove
-			{
-				cs -= value;
-			}
-		}
-
-
-		public delegate void ReceiveACKHandler(IQFRAME frame);
-		public event ReceiveACKHandler ReceiveACK
-		{
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add
-			{
-				ct += value;
-			}
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove
-			{
-				ct -= value;
-			}
-		}
-		#endregion
 	}
 }

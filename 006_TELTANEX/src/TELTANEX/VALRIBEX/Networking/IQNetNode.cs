@@ -99,7 +99,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			PhyAddress destination		= new PhyAddress( dest, dstIPPort );
 			PhyAddress source			= new PhyAddress( src, srcIPPort );
 
-			stream						= protocol.Phy.getStream( source, destination, IPhyStream.TCP_STREAM, s );
+			stream						= protocol.Phy.getStream( source, destination, PhyStreamFlags.TCP_STREAM, s );
 
 			connected					= true;
 			ProxyChild					= true;
@@ -116,7 +116,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				}
 				PhyAddress src		= new PhyAddress( this.SrcIPAddr, this.srcIPPort );
 				PhyAddress dest		= new PhyAddress( DestIPAddr, dstIPPort );
-				this.stream			= protocol.Phy.getStream( src, dest, IPhyStream.TCP_STREAM, connectionTimeout );
+				this.stream			= protocol.Phy.getStream( src, dest, PhyStreamFlags.TCP_STREAM, connectionTimeout );
 				connected			= true;
 			}
 		}
@@ -185,7 +185,7 @@ namespace TELTANEX.VALRIBEX.Networking
 						}
 
 						//	application finished, close the socket
-						if( f.Header.Method == (ushort)METHODS.Metname.Goodbye )
+						if( f.Header.Method == (ushort)METHODS.GOODBYE )
 						{
 							protocol.FireConnectionInactive(this);						
 						}

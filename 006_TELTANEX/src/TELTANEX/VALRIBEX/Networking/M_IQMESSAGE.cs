@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using IQExceptions;
 
 namespace TELTANEX.VALRIBEX.Networking
 {
@@ -118,7 +119,7 @@ namespace TELTANEX.VALRIBEX.Networking
         {
             EightByte tb = new EightByte( val );
             tb.Twiddle();
-            val = (ulong)tb.dval;
+            val = tb.uval;
         }
 
         protected void Twiddle( ref float val )
@@ -762,7 +763,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
                 if ( true == twiddle ) eb.Twiddle();
 
-                val = (ulong)eb.dval;
+                val = eb.uval;
             }
             catch ( Exception e )
             {

@@ -72,6 +72,7 @@ namespace TELTANEX.VALRIBEX.Networking
                     {
                         IQFRAME OriginalFrame = new IQFRAME();
                         OriginalFrame.Header = ni.firstHeader;
+                        OriginalFrame.Header.Flags &= ~(FLAGS.IQMSGFLAG_MULTIPART);
                         OriginalFrame.Payload = ni.mpmData;
 
                         nodeHash.Remove(Frame.Header.Src.node);
@@ -83,6 +84,7 @@ namespace TELTANEX.VALRIBEX.Networking
                     // need to send an ack...
                     IQFRAME ackFrame = new IQFRAME();
                     ackFrame.Header = new IQNetHeader(Frame.Header);
+                    ackFrame.Payload = null;
                     ackFrame.Header.Flags |= FLAGS.IQMSGFLAG_ACK;
                     ackFrame.Header.Flags &= ~(FLAGS.IQMSGFLAG_REQACK);
                     returnResult = mpd(ackFrame, ci);
@@ -126,6 +128,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
                 // Send it, then increment the seq number
                 SendMsgResult = mpd(NewFrame, sendingCi);
+                NewFrame = new IQFRAME(NewFrame);
                 NewFrame.Header.SequenceNum = IQMessaging.GetSequenceNum();
                 
                 // Update number of bytes remaining so the reader knows when to stop

@@ -14,6 +14,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
   internal abstract class Protocol
   {
+    public const ushort IQNETWORK_BROADCAST_NODE = 0xFFFF;
     public delegate void NetworkMessageHandler(NetMsgTypes MsgType,string s);
 
 

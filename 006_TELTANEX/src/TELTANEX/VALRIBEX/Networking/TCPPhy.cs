@@ -91,17 +91,17 @@ namespace TELTANEX.VALRIBEX.Networking
 		/// </summary>
 		/// <param name="src">Source Address</param>
 		/// <param name="dest">Destination Address</param>
-		/// <param name="flags">Special handling flags, e.g. TCP_STREAM or UDP_STREAM (defined in IPhyStream)</param>
+		/// <param name="flags">Special handling flags, e.g. TCP_STREAM or UDP_STREAM (defined in PhyStreamFlags)</param>
 		/// <param name="connectionTimeout">Amount of time, in milliseconds, to wait for a connection to be established</param>
 		/// <returns>The construct stream.</returns>
 
 		public IPhyStream getStream( PhyAddress src, PhyAddress dest, int flags, int connectionTimeout )
 		{
-			if( flags == IPhyStream.TCP_STREAM )
+			if( flags == PhyStreamFlags.TCP_STREAM )
 			{
 				return new TCPStream( dest, connectionTimeout );
 			}
-			else if( flags == IPhyStream.UDP_STREAM )
+			else if( flags == PhyStreamFlags.UDP_STREAM )
 			{
 				return new UDPStream(src, dest);
 			}
@@ -116,7 +116,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		/// </summary>
 		/// <param name="src">Source Address.</param>
 		/// <param name="dest">Destination Address.</param>
-		/// <param name="flags">Same as IPhyStream.TCP_STREAM flag (see getStream method).</param>
+		/// <param name="flags">Same as PhyStreamFlags.TCP_STREAM flag (see getStream method).</param>
 		/// <param name="protocolPrimative">This is a socket.</param>
 		/// <returns></returns>
 		public IPhyStream getStream( PhyAddress src, PhyAddress dest, int flags, object protocolPrimative )

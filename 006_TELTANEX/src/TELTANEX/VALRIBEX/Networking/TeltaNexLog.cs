@@ -159,6 +159,10 @@ namespace TELTANEX.VALRIBEX.Networking
             string eventDetail = "Log started: ";
             _Reset = false;
             SetupDB();
+            if (_Reset)
+            {
+                return;
+            }
             if (Preferences.GrowthType == eLogGrowthType.NewAtStart)
             {
                 DeleteDB();
@@ -253,6 +257,7 @@ namespace TELTANEX.VALRIBEX.Networking
                     Console.WriteLine(DateTime.Now + ": Exception '" + ex.GetType().ToString() + "'\n" + dump);
                     LogMessageToErrorFile(DateTime.Now + ": Exception '" + ex.GetType().ToString() + "'\n" + dump);
                     Reset();
+                    return;
                 }
                 DBConnection = ConnectDB();
                 string text = "CREATE TABLE " + Table + " ([DateTime] TEXT(22) ,Address NUMERIC, Type TEXT(15), Category TEXT(15), Priority TEXT(15), Name TEXT(50), Details MEMO, Sequence COUNTER)";
@@ -303,10 +308,14 @@ namespace TELTANEX.VALRIBEX.Networking
 
         private static void Reset()
         {
+            if (_Reset)
+            {
+                return;
+            }
+            _Reset = true;
             DisconnectDB();
             Stop();
             DeleteDB();
-            _Reset = true;
         }
 
         public static string ArchivePath
@@ -399,9 +408,13 @@ namespace TELTANEX.VALRIBEX.Networking
             {
                 cy(li);
             }
-            if (_Reset)
+            if (_Reset || !File.Exists(Path + @"\" + Name + ".mdb"))
             {
                 Start(Name, Path);
+            }
+            if (_Reset)
+            {
+                return result;
             }
             string eventName = li.EventName;
             eventName = eventName.Substring(0, Math.Min(50, eventName.Length));
