@@ -6,7 +6,7 @@ namespace TELTANEX.VALRIBEX.Networking
 {
 	/// <summary>
 	/// IQ network over a byte-stream phy (a serial port here; IQUSB uses the same over USB). Frames
-	/// go as they are, header then payload (/work/brief/IQ_STREAM.md); the nodes on the far side
+	/// go as IQTCP writes them to TCP, header then payload, back to back; the nodes on the far side
 	/// become known from their DISCO frames and are kept alive the way IQTCP keeps its nodes.
 	/// </summary>
 	internal class IQ232 : Protocol
@@ -36,8 +36,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			public DateTime LastReceived = DateTime.Now;
 		}
 
-		protected ushort myNodeAddress;
-		protected int connectNum;
+		private ushort myNodeAddress;
 		private byte[] myGuid = Guid.NewGuid().ToByteArray();
 		private ArrayList NodeList = ArrayList.Synchronized(new ArrayList());
 		private bool DeviceNoOffline = false;
@@ -48,7 +47,6 @@ namespace TELTANEX.VALRIBEX.Networking
 
 		public IQ232(int connectNum, ushort nodeAddr)
 		{
-			this.connectNum = connectNum;
 			myNodeAddress = nodeAddr;
 		}
 

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Permissions;
+using System.Runtime.CompilerServices;
 using IQExceptions;
 
 namespace TELTANEX.VALRIBEX.Networking
@@ -106,6 +107,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			this.connectionTimeout		= connectionTimeout;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void RecreateSocket()
 		{
 			if( !connected )

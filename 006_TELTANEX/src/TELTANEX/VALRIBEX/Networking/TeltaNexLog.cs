@@ -474,7 +474,16 @@ namespace TELTANEX.VALRIBEX.Networking
                 info.Create();
             }
             string str2 = path + "EventLogErrors.txt";
-            StreamWriter writer = new StreamWriter(new FileStream(str2, FileMode.Append, FileAccess.Write, FileShare.Read));
+            StreamWriter writer;
+            try
+            {
+                writer = new StreamWriter(new FileStream(str2, FileMode.Append, FileAccess.Write, FileShare.Read));
+            }
+            catch (IOException)
+            {
+                // no archive folder to be had (the c:\ default off Windows): the console has the message
+                return;
+            }
             writer.WriteLine(DateTime.Now.ToString() + " : " + message);
             writer.WriteLine("------------------------------------------------------------------------------");
             writer.WriteLine("");
