@@ -29,6 +29,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			w.WriteAttributeString("sLocalRecall", sLocalRecall);
 			w.WriteAttributeString("uLocalRecall", uLocalRecall.ToString());
 			w.WriteAttributeString("VdIndex", VdIndex.ToString());
+			w.WriteAttributeString("LocalAction", ((byte)LocalAction).ToString());
 			w.WriteEndElement();
 		}
 
@@ -37,6 +38,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			sLocalRecall = r.GetAttribute("sLocalRecall");
 			uLocalRecall = UInt16.Parse(r.GetAttribute("uLocalRecall"));
 			VdIndex = Byte.Parse(r.GetAttribute("VdIndex"));
+			LocalAction = (eAction)Byte.Parse(r.GetAttribute("LocalAction"));
 		}
 	}
 

@@ -298,7 +298,7 @@ namespace TELTANEX.VALRIBEX.Storage
             {
                 throw new Exception("Can't add duplicate StateVariable");
             }
-            s.SetNetDelegate(new SvChangeHandler(s.Parent.SvChanged));
+            s.SetNetDelegate(new SvChangeHandler(((Object)s.Parent).SvChanged));
             Dictionary[s.ID] = s;
             InsertOrder.Add(s.ID);
         }
@@ -592,7 +592,8 @@ namespace TELTANEX.VALRIBEX.Storage
         None = 1,
         Numeric = 2,
         Text = 4,
-        ReadOnly = 8
+        ReadOnly = 8,
+        SPECIAL = ReadOnly
     }
 
     public enum eChannelType : byte
@@ -617,7 +618,11 @@ namespace TELTANEX.VALRIBEX.Storage
         Log,
         InvLog,
         Enumerated,
-        EnumeratedString
+        EnumeratedString,
+        C = Log,
+        D = InvLog,
+        E = Enumerated,
+        F = EnumeratedString
     }
 
     public enum eSvCompare : byte
@@ -698,6 +703,7 @@ namespace TELTANEX.VALRIBEX.Storage
     public enum eCollapseType : int
     {
         None = 0,
+        NoCollapse = None,
         Both = 1,
         UpOnly = 2,
         DnOnly = 3

@@ -11,7 +11,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		#region NestedClass NameOrderedCollectionClass
 		public class NameOrderClass : IComparer 
 		{
-			int IComparer.Compare( Object x, Object y )  
+			int IComparer.Compare( object x, object y )  
 			{
 				return String.Compare( ((Node)x).Name, ((Node)y).Name );
 			}
@@ -21,7 +21,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		#region NestedClass IdOrderedCollectionClass
 		public class IdOrderClass : IComparer 
 		{
-			int IComparer.Compare( Object x, Object y )  
+			int IComparer.Compare( object x, object y )  
 			{
 				int id1 = ((Node)x).Address;
 				int id2 = ((Node)y).Address;
@@ -73,7 +73,7 @@ namespace TELTANEX.VALRIBEX.Storage
 				pos = -1;
 			}
 
-			public Object Current
+			public object Current
 			{
 				get 
 				{ 
@@ -216,7 +216,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		#region nested class NameOrderedCollection
 		public class NameOrderClass : IComparer 
 		{
-			int IComparer.Compare( Object x, Object y )  
+			int IComparer.Compare( object x, object y )  
 			{
 				return String.Compare( ((VirtualDevice)x).Name, ((VirtualDevice)y).Name );
 			}
@@ -226,7 +226,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		#region nested class IndexOrderedCollection
 		public class IndexOrderClass : IComparer 
 		{
-			int IComparer.Compare( Object x, Object y )  
+			int IComparer.Compare( object x, object y )  
 			{
 				int id1 = ((VirtualDevice)x).Index;
 				int id2 = ((VirtualDevice)y).Index;
@@ -268,7 +268,7 @@ namespace TELTANEX.VALRIBEX.Storage
 				pos = -1;
 			}
 
-			public Object Current
+			public object Current
 			{
 				get 
 				{ 

@@ -8,6 +8,12 @@ namespace TELTANEX.VALRIBEX.Storage
 {
 	public class NodeManager:VirtualDevice
 	{
+		// change types Node fires through its NodeManager
+		public static class eConfigStateFlags
+		{
+			public const ulong NameChange = (ulong)eObjectChangeType.Name;
+			public const ulong DeviceStateChange = (ulong)eObjectChangeType.CurrentDeviceState;
+		}
 
 		//PROPERTIES*****************************
 		private ushort _DeveloperAccessRights = 0;
@@ -154,6 +160,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			
 			if(r.Name=="NodeManager")
 			{
+				_SoftwareVersion=r.GetAttribute("SoftwareVersion");
 				_DeveloperAccessRights=Convert.ToUInt16(r.GetAttribute("DeveloperAccessRights"));
 				_HopCount=Convert.ToByte(r.GetAttribute("HopCount"));
 				_VenueTableSize=Convert.ToUInt32(r.GetAttribute("VenueTableSize"));
@@ -236,7 +243,7 @@ namespace TELTANEX.VALRIBEX.Storage
 
 		//Change-notification handlers
 
-		public override void FireNetNotification(Object	Sender, ulong Type)
+		public override void FireNetNotification(object	Sender, ulong Type)
 		{
 			eNodeManagerChangeType netType=(eNodeManagerChangeType)Type;
 			if(Enum.IsDefined(typeof(eNodeManagerChangeType),netType))

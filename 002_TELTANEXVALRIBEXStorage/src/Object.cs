@@ -457,7 +457,7 @@ namespace TELTANEX.VALRIBEX.Storage
 				Int32 d = 0;
 				foreach(ushort i in SVs[c])
 				{
-					if(this.StateVariables.Contains(i) == false) throw new Exception("State Variable id not valid");
+					if(o.StateVariables.Contains(i) == false) throw new Exception("State Variable id not valid");
 					obj_svs[c].SvList[d++] = new SV_DATA_VAL(i, o.StateVariables[i].DataType, o.StateVariables[i].Value);
 				}
 				c++;
@@ -913,7 +913,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			{
 				if(this.StateVariables.Contains(val.ID)==true)
 				{
-					if((this.StateVariables[val.ID]._Flags & 2) == 2) 
+					if(((int)this.StateVariables[val.ID]._Flags & 2) == 2) 
 					{
 						if(this.StateVariables[val.ID].Compare(val.Val) != eSvCompare.EqualTo)
 						{
@@ -933,7 +933,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		{
 			foreach(OBJ_SV_LIST val in ObjSVs)
 			{
-				Object o =FindObjectByAddress(new IQNetAddress(this.Node.Address, val.ObjAddress));
+				Object o =FindObjectByAddress(new IQNetAddress(this.Node.Address, this.VirtualDevice.Index, val.ObjAddress));
 				if(o != null) o.ReceiveMultiSvSet(val.SvList);
 			}
 		}

@@ -12,7 +12,11 @@ namespace TELTANEX.VALRIBEX.Storage
         AccessRightsPasswords = 402,
         ConfigState = 403,
         SaveableState = 404,
-        Configuration = 405
+        Configuration = 405,
+        Names = AccessRightsNames,
+        Functions = AccessRightsFunctions,
+        Passwords = AccessRightsPasswords,
+        edCfgStatus = ConfigState
     }
 
     public enum eObjectChangeType : ulong

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using TELTANEX.VALRIBEX.Networking;
 using TELTANEX.VALRIBEX.AccessControl;
+using eCtrlLaw = TELTANEX.VALRIBEX.Storage.eSvControlLaw;
 namespace TELTANEX.VALRIBEX.Storage
 {
 /// <summary>
@@ -1606,7 +1607,7 @@ public abstract class StateVariable : IDisposable
 			if (this.UnitStrings==null) throw new svException(this,"EnumeratedString SV's need UnitStrings array");
 			max = this.UnitStrings.Length-1;
 		}
-		if ((this._ControlLaw == (int)eCtrlLaw.E))
+		else if ((this._ControlLaw == (int)eCtrlLaw.E))
 		{
 			min = 0;
 			if (this.UnitValues==null) throw new svException(this,"Enumerated SV's need UnitValues array");

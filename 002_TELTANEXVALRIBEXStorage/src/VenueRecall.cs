@@ -88,7 +88,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		#region Sort Order
 			public class uVenueRecallOrder: IComparer
 			{
-				int IComparer.Compare(Object x, Object y) 
+				int IComparer.Compare(object x, object y) 
 				{
 					int sRecallX = ((VenueRecall)x).uVenueRecall;
 					int sRecallY = ((VenueRecall)y).uVenueRecall;

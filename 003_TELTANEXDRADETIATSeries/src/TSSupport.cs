@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TELTANEX.DRADETIA.Npro;
 using TELTANEX.VALRIBEX.Networking;
-using TELTANEX.VALRIBEX.Networking.Network;
+using static TELTANEX.VALRIBEX.Networking.Network;
 using TELTANEX.VALRIBEX.AccessControl;
 using TELTANEX.VALRIBEX.Storage;
 
