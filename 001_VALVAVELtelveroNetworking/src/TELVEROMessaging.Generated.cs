@@ -80,7 +80,7 @@ namespace VALVAVEL.telvero.Networking
             Message.nCfx = nCfx;
             Message.nCparam = nCparam;
 
-            sPrompt.ToCharArray().CopyTo(Message.Prompt, 0);
+            System.Text.Encoding.ASCII.GetBytes(sPrompt).CopyTo(Message.Prompt, 0);
             Trace.TraceMessageItem ti = null;
             if (NetworkTrace)
             {
@@ -155,7 +155,7 @@ namespace VALVAVEL.telvero.Networking
             Message.nType = nType;
             Message.nValue = nValue;
 
-            sString.ToCharArray().CopyTo(Message.String, 0);
+            System.Text.Encoding.ASCII.GetBytes(sString).CopyTo(Message.String, 0);
             Trace.TraceMessageItem ti = null;
             if (NetworkTrace)
             {
@@ -186,7 +186,7 @@ namespace VALVAVEL.telvero.Networking
             Message.nCfx = nCfx;
             Message.nCparam = nCparam;
 
-            sString.ToCharArray().CopyTo(Message.String, 0);
+            System.Text.Encoding.ASCII.GetBytes(sString).CopyTo(Message.String, 0);
             Trace.TraceMessageItem ti = null;
             if (NetworkTrace)
             {
@@ -226,6 +226,7 @@ namespace VALVAVEL.telvero.Networking
         public bool SendUIDoBundle(Int16 nBundleType, byte nBundleSize, byte[] Bundle, byte nDestination, byte nSource, bool bGuaranteed)
         {
             telveroMessages.M_UIDoBundle Message = new telveroMessages.M_UIDoBundle();
+            Message.nBundleType = nBundleType;
 
             Bundle.CopyTo(Message.Bundle, 0);
 

@@ -1634,7 +1634,7 @@ namespace VALVAVEL.telvero.Networking
         /// Used to linking a CUE box to its current state
         /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        internal class T_BoxState
+        internal struct T_BoxState
         {
             /// <summary>
             /// Four one-byte fields, so each entry takes 4 bytes in the packed reply.
@@ -1661,8 +1661,7 @@ namespace VALVAVEL.telvero.Networking
 
             public Int16 nMessageType = M_HotkeyReply1.MessageID;
             /// <summary>
-            /// The 32 slots start as null; ToString dereferences each one, so all must hold
-            /// T_BoxState objects first.
+            /// The 32 entries are structs, so they start as zeros and marshal in place.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
             public T_BoxState[] Hotkey = new T_BoxState[32];
@@ -1838,7 +1837,7 @@ namespace VALVAVEL.telvero.Networking
         {
             public byte Size(byte nNameSize)
             {
-                return (byte)(nNameSize + nNameSize);
+                return (byte)(M_ProgramReplyCurrentName.MinLength + nNameSize);
             }
             public byte NameSize(byte nSize)
             {
@@ -3979,7 +3978,7 @@ namespace VALVAVEL.telvero.Networking
         /// Identifies a cue box and its input channel for AFL replies.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        internal class T_CueAflInfo
+        internal struct T_CueAflInfo
         {
             /// <summary>
             /// Two single-byte fields, so each entry takes 2 bytes in the reply.

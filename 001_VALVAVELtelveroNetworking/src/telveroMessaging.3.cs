@@ -5,111 +5,6 @@ namespace VALVAVEL.telvero.Networking
 {
 public partial class telveroMessaging
 {
-     public event ReceiveConfigWriteMuteStatusHandler ReceiveConfigWriteMuteStatus
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ea = (ReceiveConfigWriteMuteStatusHandler) Delegate.Combine(ea, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ea = (ReceiveConfigWriteMuteStatusHandler) Delegate.Remove(ea, value);}
-     }
-     public event ReceiveUtilityRequestHandler ReceiveUtilityRequest
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { eb = (ReceiveUtilityRequestHandler) Delegate.Combine(eb, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { eb = (ReceiveUtilityRequestHandler) Delegate.Remove(eb, value);}
-     }
-     public event ReceiveUtilityReplyHandler ReceiveUtilityReply
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ec = (ReceiveUtilityReplyHandler) Delegate.Combine(ec, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ec = (ReceiveUtilityReplyHandler) Delegate.Remove(ec, value);}
-     }
-     public event ReceiveAflRequestHandler ReceiveAflRequest
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ed = (ReceiveAflRequestHandler) Delegate.Combine(ed, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ed = (ReceiveAflRequestHandler) Delegate.Remove(ed, value);}
-     }
-     public event ReceiveAflReplyHandler ReceiveAflReply
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ee = (ReceiveAflReplyHandler) Delegate.Combine(ee, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ee = (ReceiveAflReplyHandler) Delegate.Remove(ee, value);}
-     }
-     public event ReceiveAfsRequestHandler ReceiveAfsRequest
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ef = (ReceiveAfsRequestHandler) Delegate.Combine(ef, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ef = (ReceiveAfsRequestHandler) Delegate.Remove(ef, value);}
-     }
-     public event ReceiveAfsReplyHandler ReceiveAfsReply
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { eg = (ReceiveAfsReplyHandler) Delegate.Combine(eg, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { eg = (ReceiveAfsReplyHandler) Delegate.Remove(eg, value);}
-     }
-     public event ReceiveUtilityRequest485FDProtocolHandler ReceiveUtilityRequest485FDProtocol
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { eh = (ReceiveUtilityRequest485FDProtocolHandler) Delegate.Combine(eh, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { eh = (ReceiveUtilityRequest485FDProtocolHandler) Delegate.Remove(eh, value);}
-     }
-     public event ReceiveUtilityReply485FDProtocolHandler ReceiveUtilityReply485FDProtocol
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ei = (ReceiveUtilityReply485FDProtocolHandler) Delegate.Combine(ei, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ei = (ReceiveUtilityReply485FDProtocolHandler) Delegate.Remove(ei, value);}
-     }
-     public event ReceiveChannelRequestConfigHandler ReceiveChannelRequestConfig
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ej = (ReceiveChannelRequestConfigHandler) Delegate.Combine(ej, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ej = (ReceiveChannelRequestConfigHandler) Delegate.Remove(ej, value);}
-     }
-     public event ReceiveChannelReplyConfigHandler ReceiveChannelReplyConfig
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { ek = (ReceiveChannelReplyConfigHandler) Delegate.Combine(ek, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { ek = (ReceiveChannelReplyConfigHandler) Delegate.Remove(ek, value);}
-     }
-     public event ReceiveChannelData0Handler ReceiveChannelData0
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { el = (ReceiveChannelData0Handler) Delegate.Combine(el, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { el = (ReceiveChannelData0Handler) Delegate.Remove(el, value);}
-     }
-     public event ReceiveChannelData1Handler ReceiveChannelData1
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { em = (ReceiveChannelData1Handler) Delegate.Combine(em, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { em = (ReceiveChannelData1Handler) Delegate.Remove(em, value);}
-     }
-     public event ReceiveChannelData2Handler ReceiveChannelData2
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { en = (ReceiveChannelData2Handler) Delegate.Combine(en, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { en = (ReceiveChannelData2Handler) Delegate.Remove(en, value);}
-     }
-     public event ReceiveChannelData3Handler ReceiveChannelData3
-     {
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          add { eo = (ReceiveChannelData3Handler) Delegate.Combine(eo, value);}
-          [MethodImpl(MethodImplOptions.Synchronized)]
-          remove { eo = (ReceiveChannelData3Handler) Delegate.Remove(eo, value);}
-     }
 
 	public bool SendNetworkDidConfig(byte[] DeviceList, byte nDestination, byte nSource)
 	{
@@ -258,7 +153,7 @@ public partial class telveroMessaging
 
 	public bool SendDebugReplyDSPMemory(byte nChip, byte nMemory, int nAddress, byte nNumberValues, int[] Values, byte nDestination, byte nSource)
 	{
-		return(SendDebugReplyDSPMemory(nChip, nMemory, nAddress, nNumberValues, Values, nDestination, nSource, true));
+		return(SendDebugReplyDSPMemory(nChip, nMemory, nAddress, Values, nDestination, nSource, true));
 	}
 
 	public bool SendSysconRequestData(byte nDestination, byte nSource)

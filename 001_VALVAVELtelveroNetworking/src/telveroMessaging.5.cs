@@ -747,7 +747,7 @@ namespace VALVAVEL.telvero.Networking
             telveroMessages.M_SysconReplyGroupName dbxmessage = new telveroMessages.M_SysconReplyGroupName();
 
             dbxmessage.nGroup = nGroup;
-            sName.ToCharArray().CopyTo(dbxmessage.Name, 0);
+            System.Text.Encoding.ASCII.GetBytes(sName).CopyTo(dbxmessage.Name, 0);
 
             //Trace Data
             Trace.TraceMessageItem tmItemLocal = null;
@@ -1026,7 +1026,7 @@ namespace VALVAVEL.telvero.Networking
         {
             telveroMessages.M_ProgramReplyCurrentName dbxmessage = new telveroMessages.M_ProgramReplyCurrentName();
 
-            sName.ToCharArray().CopyTo(dbxmessage.Name, 0);
+            System.Text.Encoding.ASCII.GetBytes(sName).CopyTo(dbxmessage.Name, 0);
 
             //Trace Data
             Trace.TraceMessageItem tmItemLocal = null;
@@ -1083,7 +1083,7 @@ namespace VALVAVEL.telvero.Networking
             telveroMessages.M_ProgramReplyName dbxmessage = new telveroMessages.M_ProgramReplyName();
 
             dbxmessage.nProgramNumber = nProgramNumber;
-            sName.ToCharArray().CopyTo(dbxmessage.Name, 0);
+            System.Text.Encoding.ASCII.GetBytes(sName).CopyTo(dbxmessage.Name, 0);
 
             //Trace Data
             Trace.TraceMessageItem tmItemLocal = null;
@@ -1115,7 +1115,7 @@ namespace VALVAVEL.telvero.Networking
 
             dbxmessage.nProgramNumber = nProgramNumber;
             dbxmessage.nInsertMode = (byte)(bInsertMode ? 0xFF : 0x00);
-            sName.ToCharArray().CopyTo(dbxmessage.Name, 0);
+            System.Text.Encoding.ASCII.GetBytes(sName).CopyTo(dbxmessage.Name, 0);
 
             //Trace Data
             Trace.TraceMessageItem tmItemLocal = null;

@@ -500,7 +500,7 @@ namespace VALVAVEL.telvero.Networking
             telveroMessages.M_ConfigReplyFXName Message = new telveroMessages.M_ConfigReplyFXName();
 
             Message.nFXNum = nFXNum;
-            sName.ToCharArray().CopyTo(Message.Name, 0);
+            System.Text.Encoding.ASCII.GetBytes(sName).CopyTo(Message.Name, 0);
 
             Trace.TraceMessageItem TraceItem = null;
             if (NetworkTrace)

@@ -1,8 +1,7 @@
 using System.Threading;
 using System.Windows.Forms;
 
-using VALVAVEL.QueryModels;
-using Network;
+using static VALVAVEL.telvero.Networking.Network;
 
 namespace VALVAVEL.telvero.Networking
 {	
