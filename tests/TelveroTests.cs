@@ -92,6 +92,13 @@ public class TelveroTests
 			Assert.Equal("name 7 Venue 1 9 False", Next(got));
 			h.SendConfigWriteFXData(1, 2, 3, 4, 5, 6, 7, 3, new short[] { -1, 300, 5 }, 1);
 			Assert.Equal("fx 1 7 3 -1,300,5", Next(got));
+			s.ReceiveSysconReplyConfig += (box, cfg, z0, z1, z2, z3, d, src, g) => got.Add("config " + box + " " + cfg + " " + z0[7] + " " + z3[0]);
+			s.ReceiveUtilityReply += (bytes, d, src, g) => got.Add("utility " + string.Join(",", bytes));
+			byte[] zone = { 1, 2, 3, 4, 5, 6, 7, 8 };
+			h.SendSysconReplyConfig(4, 5, zone, zone, zone, new byte[8], 1);
+			Assert.Equal("config 4 5 8 0", Next(got));
+			h.SendUtilityReply(new byte[] { 9, 8, 7 }, 1);
+			Assert.Equal("utility 9,8,7", Next(got));
 		});
 	}
 

@@ -347,7 +347,7 @@ namespace VALVAVEL.telvero.Networking
                 ti._sMessageName = telveroMessages.M_UtilityReply.MessageName;
                 ti._sMessageData = Message.ToString();
             }
-            return this.SendMessage(nDestination, nSource, (byte)Marshal.SizeOf(Message), bGuaranteed, Message, ti);
+            return this.SendMessage(nDestination, nSource, (byte)(telveroMessages.M_UtilityReply.MinLength + Data.Length), bGuaranteed, Message, ti);
         }
         public bool SendAflRequest(byte nDestination, byte nSource, bool bGuaranteed)
         {

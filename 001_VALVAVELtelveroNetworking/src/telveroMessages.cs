@@ -1417,13 +1417,14 @@ namespace VALVAVEL.telvero.Networking
         /// Group assignments of a single zone.
         /// </summary>
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        internal class T_ZoneConfig
+        internal struct T_ZoneConfig
         {
             /// <summary>
             /// Eight group bytes per zone; the config reply counts four zones of these toward its
             /// 36 bytes.
             /// </summary>
-            public byte[] Group = new byte[8];
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+            public byte[] Group;
         }
         /// <summary>
         /// Message class for MSG_SYSCON_REPLY_CONFIG.
@@ -1444,8 +1445,8 @@ namespace VALVAVEL.telvero.Networking
             public byte nBoxID;
             public byte nInputConfig;
             /// <summary>
-            /// The array starts with four null slots; ToString reads Zone[i].Group for every i, so
-            /// all four entries must hold objects before it is called.
+            /// ToString reads Zone[i].Group for every i, so all four groups must be set before it is
+            /// called.
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
             public T_ZoneConfig[] Zone = new T_ZoneConfig[4];

@@ -660,10 +660,10 @@ namespace VALVAVEL.telvero.Networking
             dbxmessage.nBoxID = nBoxID;
             dbxmessage.nInputConfig = nInputConfig;
 
-            Zone0.CopyTo(dbxmessage.Zone[0].Group, 0);
-            Zone1.CopyTo(dbxmessage.Zone[1].Group, 0);
-            Zone2.CopyTo(dbxmessage.Zone[2].Group, 0);
-            Zone3.CopyTo(dbxmessage.Zone[3].Group, 0);
+            dbxmessage.Zone[0].Group = Zone0;
+            dbxmessage.Zone[1].Group = Zone1;
+            dbxmessage.Zone[2].Group = Zone2;
+            dbxmessage.Zone[3].Group = Zone3;
 
 
 
