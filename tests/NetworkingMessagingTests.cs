@@ -54,7 +54,7 @@ public class NetworkingMessagingTests : IDisposable
 	}
 
 	[Fact]
-	public void Discovery_SvSetGet_Attributes_And_VdList_Raise_Their_Events()
+	public void DiscoverySvSetGetAttributesAndVdListRaiseTheirEvents()
 	{
 		IQMessaging a = Open(1, true), b = Open(2, true);
 		a.NetworkTrace = true;
@@ -111,7 +111,7 @@ public class NetworkingMessagingTests : IDisposable
 	}
 
 	[Fact]
-	public void Frame_Larger_Than_Route_Payload_Is_Split_And_Reassembled()
+	public void FrameLargerThanRoutePayloadIsSplitAndReassembled()
 	{
 		System.Reflection.FieldInfo maxPayload = typeof(Network).Assembly.GetType("TELTANEX.VALRIBEX.Networking.GUIProtocol").GetField("MAX_PAYLOAD");
 		object max = maxPayload.GetValue(null);

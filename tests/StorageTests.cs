@@ -68,7 +68,7 @@ public abstract class TSeriesPeers : IDisposable
 public class StorageTests : TSeriesPeers
 {
 	[Fact]
-	public void Node_Synchronises_Vds_Objects_And_Svs_From_A_Device_And_Follows_Busy_And_Online()
+	public void NodeSynchronisesVdsObjectsAndSvsFromADeviceAndFollowsBusyAndOnline()
 	{
 		Device.ReceiveGetVdList += (wg, d, s, f) =>
 			Device.SendGetVDListInfo(wg, new VD_DATA[] { new VD_DATA(0, 0x100), new VD_DATA(1, 0x101) }, s);
@@ -114,7 +114,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Vd_Sends_And_Receives_The_Svs_Of_Its_Objects_As_A_Multi_Object_Sv_Set()
+	public void VdSendsAndReceivesTheSvsOfItsObjectsAsAMultiObjectSvSet()
 	{
 		List<OBJ_SV_LIST[]> got = new List<OBJ_SV_LIST[]>();
 		Device.ReceiveMultiObjectSvSet += (list, d, s, f) => got.Add(list);
@@ -133,7 +133,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Venue_Table_Comes_From_The_Device_And_A_Venue_Recall_Reaches_It()
+	public void VenueTableComesFromTheDeviceAndAVenueRecallReachesIt()
 	{
 		VenueAction[] actions = { new VenueAction(4, 1, (byte)eAction.Preset), new VenueAction(9, 1, (byte)eAction.Scene) };
 		Device.ReceiveGetVenueTable += (d, s, f) =>
@@ -161,7 +161,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Sv_Position_And_Value_Convert_Both_Ways_In_Each_Control_Law()
+	public void SvPositionAndValueConvertBothWaysInEachControlLaw()
 	{
 		StateVariableTS sv = new StateVariableTS(null, eSvValueTypes.Float);
 		sv.Min = 0f; sv.Max = 100f;
@@ -201,7 +201,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Sv_Values_Are_Cast_And_Normalized_And_Unit_Strings_Carry_Si_Multipliers_And_Conversions()
+	public void SvValuesAreCastAndNormalizedAndUnitStringsCarrySiMultipliersAndConversions()
 	{
 		StateVariableTS b = new StateVariableTS(null, eSvValueTypes.sv8);
 		b.Min = (byte)10; b.Max = (byte)200;
@@ -240,7 +240,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Node_Is_Saved_To_Xml_And_Loaded_Back()
+	public void NodeIsSavedToXmlAndLoadedBack()
 	{
 		ObjectTS o;
 		TSeriesNode node = NodeWithObject(null, out o);
@@ -266,7 +266,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Object_Is_Copied_To_The_Clipboard_And_Pasted_Onto_Another()
+	public void ObjectIsCopiedToTheClipboardAndPastedOntoAnother()
 	{
 		ObjectTS o;
 		TSeriesNode node = NodeWithObject(null, out o);
@@ -284,7 +284,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Node_Prints_Its_Vds_Objects_And_Readable_Svs_To_Html()
+	public void NodePrintsItsVdsObjectsAndReadableSvsToHtml()
 	{
 		ObjectTS o;
 		TSeriesNode node = NodeWithObject(null, out o);
@@ -310,7 +310,7 @@ public class StorageTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void Access_Control_Grants_Functions_Per_Role_And_Sv_Rights()
+	public void AccessControlGrantsFunctionsPerRoleAndSvRights()
 	{
 		ObjectTS o;
 		TSeriesNode node = NodeWithObject(null, out o);

@@ -9,7 +9,7 @@ using Xunit;
 public class TSeriesTests : TSeriesPeers
 {
 	[Fact]
-	public void ObjectTS_Builds_Its_State_Variables_From_The_Factory_Tables()
+	public void ObjectTSBuildsItsStateVariablesFromTheFactoryTables()
 	{
 		ObjectTS mixer;
 		TSeriesNode node = NodeWithObject(null, out mixer);
@@ -32,7 +32,7 @@ public class TSeriesTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void ObjectTS_Sends_Its_State_Variables_As_A_Multi_Sv_Set()
+	public void ObjectTSSendsItsStateVariablesAsAMultiSvSet()
 	{
 		List<SV_DATA_VAL[]> sets = new List<SV_DATA_VAL[]>();
 		List<string> dests = new List<string>();
@@ -57,7 +57,7 @@ public class TSeriesTests : TSeriesPeers
 	}
 
 	[Fact]
-	public void TSMessaging_Sends_Rmc_Button_And_State_Messages()
+	public void TSMessagingSendsRmcButtonAndStateMessages()
 	{
 		List<IQFRAME> frames = new List<IQFRAME>();
 		Device.OnReceiveCustomHandler += (frame, ti) => { if (frame.Header.Method >= 0x9000) frames.Add(frame); };
