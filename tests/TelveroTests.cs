@@ -99,6 +99,21 @@ public class TelveroTests
 			Assert.Equal("config 4 5 8 0", Next(got));
 			h.SendUtilityReply(new byte[] { 9, 8, 7 }, 1);
 			Assert.Equal("utility 9,8,7", Next(got));
+
+			// 256 bytes, the most a frame holds, from the device: every value and byte arrives
+			h.ReceiveDebugReplyDSPMemory += (chip, mem, addr, n, values, d, src, g) => got.Add("dsp " + n + " " + values.Length + " " + values[61]);
+			h.ReceiveUtilityReply += (bytes, d, src, g) => got.Add("long utility " + bytes.Length + " " + bytes[253]);
+			Network.GUIConnection device = (Network.GUIConnection)typeof(telveroMessaging).GetField("_GUIConnection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
+			byte[] dsp = new byte[256];
+			dsp[0] = 0x32;
+			dsp[252] = 61;
+			device.SendFrame(new FRAME { nDestination = 0, nSource = 1, Data = dsp });
+			Assert.Equal("dsp 62 62 61", Next(got));
+			byte[] utility = new byte[256];
+			utility[0] = 0xC1;
+			utility[255] = 99;
+			device.SendFrame(new FRAME { nDestination = 0, nSource = 1, Data = utility });
+			Assert.Equal("long utility 254 99", Next(got));
 		});
 	}
 
@@ -125,6 +140,7 @@ public class TelveroTests
 				Application.DoEvents();
 			Assert.Equal(new[] { "SEND MSG_SYSTEM_DO_START_FLASH_DOWNLOAD 0 1", "RECEIVE MSG_SYSTEM_DID_START_FLASH_DOWNLOAD 1 0" },
 				list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[2].Text + " " + i.SubItems[3].Text + " " + i.SubItems[4].Text));
+			Assert.True(TextRenderer.MeasureText("MSG_CONFIG_REQUEST_CURRENT_OUTPUT_NAMES", list.Font).Width <= list.Columns[2].Width);
 			h.NetworkTrace = false;
 			Assert.True(trace.IsDisposed);
 		});

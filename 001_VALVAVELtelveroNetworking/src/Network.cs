@@ -11,7 +11,7 @@ namespace VALVAVEL.telvero.Networking
 	/// (USBPhy), UsbCdc over the USB CDC serial link (RS232Phy). On the link a frame travels as
 	/// packets of at most 64 bytes, each: destination, source, flags (FLAG_GUARANTEED,
 	/// FLAG_MORE when more packets of the frame follow), count, count bytes of the message;
-	/// the receiver joins the packets back into one frame (see TELVERO_WIRE.md).
+	/// the receiver joins the packets back into one frame (see the README, "Wire formats").
 	/// </summary>
 	public class Network
 	{

@@ -18,7 +18,7 @@ namespace VALVAVEL.telvero.Networking
 			public Direction _Dir;
 			public byte _nTo;
 			public byte _nFrom;
-			public byte _nLength;
+			public int _nLength;
 			public bool _bGuaranteed;
 			public bool _bDispatched;
 		}
@@ -35,7 +35,7 @@ namespace VALVAVEL.telvero.Networking
 			_List.FullRowSelect = true;
 			foreach (string s in new string[] { "Time", "Direction", "Message", "From", "To", "Length", "Guaranteed", "Dispatched", "Data" })
 			{
-				_List.Columns.Add(s, s == "Data" ? 300 : 80);
+				_List.Columns.Add(s, s == "Data" || s == "Message" ? 300 : 80);
 			}
 			Controls.Add(_List);
 		}

@@ -741,7 +741,7 @@ namespace VALVAVEL.telvero.Networking
             /// byte cast and wrap, e.g. DataSize(5) gives 253, so callers should check a frame
             /// against MinLength first.
             /// </summary>
-            public byte DataSize(byte nLength)
+            public byte DataSize(int nLength)
             {
                 return (byte)(nLength - M_SystemDoWriteFlash.MinLength);
             }
@@ -1225,7 +1225,7 @@ namespace VALVAVEL.telvero.Networking
             /// Inverse of Size: ValuesSize(48) gives 10. Integer division drops a partial value, so
             /// 50 also gives 10.
             /// </summary>
-            public byte ValuesSize(byte nSize)
+            public byte ValuesSize(int nSize)
             {
                 return (byte)((nSize - M_DebugWriteDSPMemory.MinLength) / 4);
             }
@@ -1303,7 +1303,7 @@ namespace VALVAVEL.telvero.Networking
                 // the write message: Size(10) gives 48, and 62 elements wrap to 0.
                 return (byte)(M_DebugReplyDSPMemory.MinLength + 4 * nNumberShorts);
             }
-            public byte ValuesSize(byte nLength)
+            public byte ValuesSize(int nLength)
             {
                 // Integer division by 4 drops trailing bytes that do not make a whole value.
                 return (byte)((nLength - M_DebugReplyDSPMemory.MinLength) / 4);
@@ -2179,7 +2179,7 @@ namespace VALVAVEL.telvero.Networking
                 // wrap, so Size(250) gives 0.
                 return (byte)(M_ProgramReplyBulkData.MinLength + nDataSize);
             }
-            public byte DataSize(byte nSize)
+            public byte DataSize(int nSize)
             {
                 // Inverse of Size: a 106-byte frame holds 100 data bytes.
                 return (byte)((nSize - M_ProgramReplyBulkData.MinLength) / 1);
@@ -2260,7 +2260,7 @@ namespace VALVAVEL.telvero.Networking
                 // 106.
                 return (byte)(M_ProgramWriteBulkData.MinLength + nDataSize);
             }
-            public byte DataSize(byte nSize)
+            public byte DataSize(int nSize)
             {
                 return (byte)((nSize - M_ProgramWriteBulkData.MinLength) / 1);
             }
@@ -2537,7 +2537,7 @@ namespace VALVAVEL.telvero.Networking
                 // 256, which wraps to 0.
                 return (byte)(M_ConfigWriteFXData.MinLength + (nNumberParameters * 2));
             }
-            public byte NumberParameters(byte nSize)
+            public byte NumberParameters(int nSize)
             {
                 // Inverse of Size: (50 - 10) / 2 gives 20; an odd leftover byte is dropped by
                 // integer division.
@@ -3077,7 +3077,7 @@ namespace VALVAVEL.telvero.Networking
                 // 125 parameters fit the byte; 126 make 256, which wraps to 0.
                 return (byte)(M_ParamWriteAllInFX.MinLength + (2 * nNumberParameters));
             }
-            public byte NumberParameters(byte nSize)
+            public byte NumberParameters(int nSize)
             {
                 // Inverse of Size: (20 - 4) / 2 gives 8.
                 return (byte)((nSize - M_ParamWriteAllInFX.MinLength) / 2);
@@ -3147,7 +3147,7 @@ namespace VALVAVEL.telvero.Networking
                 // The header here is 5 bytes: Size(10) gives 25.
                 return (byte)(M_ParamReplyAllInFX.MinLength + (2 * nNumberParameters));
             }
-            public byte NumberParameters(byte nSize)
+            public byte NumberParameters(int nSize)
             {
                 // Inverse of Size: (25 - 5) / 2 gives 10.
                 return (byte)((nSize - M_ParamReplyAllInFX.MinLength) / 2);
@@ -3644,7 +3644,7 @@ namespace VALVAVEL.telvero.Networking
                 // Adds the 4-byte header to the bundle length: Size(20) gives 24.
                 return (byte)(M_UIDoBundle.MinLength + nBundleSize);
             }
-            public byte BundleSize(byte nSize)
+            public byte BundleSize(int nSize)
             {
                 // Inverse of Size: a 24-byte frame holds 20 bundle bytes.
                 return (byte)((nSize - M_UIDoBundle.MinLength) / 1);

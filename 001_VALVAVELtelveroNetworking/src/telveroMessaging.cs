@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Windows.Forms;
 
-using static VALVAVEL.telvero.Networking.Network;
+using GUIConnection = VALVAVEL.telvero.Networking.Network.GUIConnection;
 
 namespace VALVAVEL.telvero.Networking
 {	

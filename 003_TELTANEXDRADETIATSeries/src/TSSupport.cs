@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TELTANEX.DRADETIA.Npro;
 using TELTANEX.VALRIBEX.Networking;
-using static TELTANEX.VALRIBEX.Networking.Network;
+using GUIConnection = TELTANEX.VALRIBEX.Networking.Network.GUIConnection;
 using TELTANEX.VALRIBEX.AccessControl;
 using TELTANEX.VALRIBEX.Storage;
 
