@@ -3,7 +3,7 @@
  * the ptys that stand in for serial and USB CDC devices here (see stubs/native/serialpty.c): Enable
  * points Mono's P/Invokes of MonoPosixHelper at libserialpty.so beside this assembly, which has its
  * own set_signal and finds the other functions in the real library it is linked with.
- * Call it before the first port is opened; UsbDeviceList calls it. Does nothing outside Mono.
+ * Call it before the first port is opened; RS232Phy.Start calls it. Does nothing outside Mono.
  */
 using System;
 using System.IO;

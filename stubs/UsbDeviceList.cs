@@ -3,8 +3,7 @@
  * machine does not have. The list is a text file named by the environment variable
  * TELTANEX_USB_DEVICES, one device a line: "<vid> <pid> <hid|cdc> <path>", vid and pid as four hex
  * digits, e.g. "12f0 0400 hid /dev/pts/7". Blank lines and lines starting with '#' are skipped.
- * No variable or no file means no devices. The devices listed here are pseudo-terminals, so the
- * list also lets SerialPort open them (SerialPty).
+ * No variable or no file means no devices.
  */
 using System;
 using System.Collections.Generic;
@@ -19,11 +18,6 @@ public static class UsbDeviceList
 		public uint ProductId;
 		public string Kind;
 		public string Path;
-	}
-
-	static UsbDeviceList()
-	{
-		SerialPty.Enable();
 	}
 
 	public static List<Device> Devices(string kind)

@@ -78,6 +78,12 @@ public class NetworkingMessagingTests : IDisposable
 			{ b.SendGetVDListInfo(wg + "!", new VD_DATA[] { new VD_DATA(0, 100), new VD_DATA(3, 300) }, s); };
 		a.ReceiveGetVdListInfo += delegate(string wg, VD_DATA[] list, IQNetAddress d, IQNetAddress s, ushort f) { got["vdInfo"] = list; got["wg"] = wg; };
 		a.ReceiveACK += delegate(IQNetHeader h) { got["ack"] = h.Method; };
+		b.ReceiveGetNetworkInfoRequest += delegate(GUID_BLOCK_TYPE g, IQNetAddress d, IQNetAddress s, ushort f)
+		{
+			USBNetInfo usb = new USBNetInfo((byte)NETWORK_ID.USB, 115200, 0, 1, 8, 0);
+			b.SendGetNetworkInfo(g, new System.Collections.ArrayList { new NetworkInfoInteraceData(512, (byte)NETWORK_ID.USB, usb) }, s);
+		};
+		a.ReceiveGetNetworkInfo += delegate(GUID_BLOCK_TYPE g, System.Collections.ArrayList list, IQNetAddress d, IQNetAddress s, ushort f) { got["netInfo"] = list[0]; };
 
 		a.SendMultiSvSet(new SV_DATA_VAL[] { new SV_DATA_VAL(7, eSvValueTypes.S16, (short)-5), new SV_DATA_VAL(8, eSvValueTypes.UTF8_String, "gain"),
 			new SV_DATA_VAL(9, eSvValueTypes.Float, 1.5f), new SV_DATA_VAL(10, eSvValueTypes.UShort, SVFLAGS.SV_FLAG_READONLY) }, dev);
@@ -88,7 +94,8 @@ public class NetworkingMessagingTests : IDisposable
 		a.SendSetAttributes(new ATTRIB_DATA[] { perms }, dev);
 		a.SendGetVDList("wg", dev);
 		a.SendDescribeVD(dev, a.MyAddress, FLAGS.IQMSGFLAG_REQACK);   // nobody handles it at b: b acknowledges it
-		WaitFor(() => got.Count == 9);
+		a.SendGetNetworkInfoRequest(new GUID_BLOCK_TYPE(), dev);
+		WaitFor(() => got.Count == 10);
 
 		Assert.Equal((ushort)1, got["disco"]);
 		SV_DATA_VAL[] set = (SV_DATA_VAL[])got["set"];
@@ -105,7 +112,10 @@ public class NetworkingMessagingTests : IDisposable
 		Assert.Equal(new ushort[] { 100, 300 }, Array.ConvertAll(vds, v => v.ClassID));
 		Assert.Equal((byte)3, vds[1].Index);
 		Assert.Equal((ushort)METHODS.IQMSG_DESCRIBEVD, got["ack"]);
-		string trace = string.Join("\n", a.TraceForm.Items.Cast<object>());
+		NetworkInfoInteraceData iface = (NetworkInfoInteraceData)got["netInfo"];
+		Assert.Equal(512u, iface.MaxMessageSize);
+		Assert.Equal(115200u, ((USBNetInfo)iface.NetInfo).baud);
+		string trace = string.Join("\n", ((ListBox)a.TraceForm.Controls[0]).Items.Cast<object>());
 		Assert.Contains("SEND    MULTI_SV_SET", trace);
 		Assert.Contains("RECEIVE IQMSG_GETVDLIST", trace);
 	}

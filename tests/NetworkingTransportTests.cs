@@ -19,10 +19,10 @@ public class NetworkingTransportTests
 	}
 
 	/// <summary>
-	/// Two Networks (GUI nodes 1 and 2) joined by link; node 1 must see node 2 come up and node 2
-	/// must get node 1's Locate.
+	/// Two Networks (GUI nodes 1 and 2) joined by link; node 1 must see node 2 come up, then passes
+	/// check, and node 2 must get node 1's Locate.
 	/// </summary>
-	private static void Exchange(Action<Network, Network> link)
+	private static void Exchange(Action<Network, Network> link, Action<Network> check = null)
 	{
 		Form f = new Form();
 		f.Show();
@@ -38,6 +38,7 @@ public class NetworkingTransportTests
 			ma.Start();
 			mb.Start();
 			Assert.True(Wait(active, 15000), "node 2 not active at node 1");
+			if (check != null) check(a);
 			ma.SendLocate(77, new GUID_BLOCK_TYPE(), new IQNetAddress(2));
 			Assert.True(Wait(located, 5000), "Locate not received");
 		}
@@ -54,16 +55,15 @@ public class NetworkingTransportTests
 	[Fact]
 	public void Rs232LinkCarriesMessages()
 	{
-		SerialPty.Enable();
 		using (Pty p1 = new Pty(), p2 = new Pty())
 		using (ManualResetEvent stop = new ManualResetEvent(false))
 		{
 			Pty.Bridge(p1, p2, false, stop);
 			Exchange((a, b) =>
 			{
-				a.OpenRS232Connection(p1.SlavePath, 57600, 1);
-				b.OpenRS232Connection(p2.SlavePath, 57600, 2);
-			});
+				a.OpenRS232Connection(p1.SlavePath, 115200, 1);
+				b.OpenRS232Connection(p2.SlavePath, 115200, 2);
+			}, a => Assert.Equal(115200u, ((RS232NetInfo)a.GetNetworkInfo(2, NETWORK_ID.RS232)).baud));
 			stop.Set();
 		}
 	}

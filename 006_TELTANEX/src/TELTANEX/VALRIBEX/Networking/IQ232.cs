@@ -44,6 +44,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		private Thread receiveT;
 		private Thread keepAliveT;
 		private object sendLock = new object();
+		private Hashtable startSettings;
 
 		public IQ232(int connectNum, ushort nodeAddr)
 		{
@@ -55,6 +56,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			if (running)
 				return false;
 			Phy.Start(startupParams);
+			startSettings = startupParams;
 			running = true;
 			receiveT = new Thread(new ThreadStart(receiveThread));
 			receiveT.Name = GetType().Name + "Receive";
@@ -298,7 +300,11 @@ namespace TELTANEX.VALRIBEX.Networking
 
 		public override INetInfo GetNetInfo(ushort nodeAddr)
 		{
-			return FindNode(nodeAddr) == null ? null : new RS232NetInfo();
+			if (FindNode(nodeAddr) == null)
+				return null;
+			RS232NetInfo info = new RS232NetInfo();
+			info.baud = uint.Parse((string)startSettings["RS232BaudRate"]);
+			return info;
 		}
 
 		public override NETWORK_ID GetNetworkType()

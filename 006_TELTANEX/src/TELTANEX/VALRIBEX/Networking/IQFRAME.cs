@@ -102,7 +102,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		public const ushort IQMSG_EVENTLOGDATA      = (ushort)METHODS.IQMSG_EVENTLOGSUBSCRIPTIONDATA;
 	}
 
-	public enum NETWORK_ID : byte { NO_NETWORK_INFO = 0, TCPIP = 1, RS232 = 2, USB = 3, RS485 = 4 }
+	public enum NETWORK_ID : byte { NO_NETWORK_INFO = 0, TCPIP = 1, RS485 = 2, USB = 3, RS232 = 4 }
 
 	public enum NetMsgTypes { Info, GTSend }
 

@@ -269,6 +269,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		public bool SendGetNetworkInfo(GUID_BLOCK_TYPE Guid, ArrayList NetworkInfoData, IQNetAddress Dest, IQNetAddress Src, ushort Flags)
 		{
 			IQFRAME frame = CreateFrame(METHODS.GET_NETWORK_INFO, Dest, Src, Flags);
+			frame.Header.Flags |= FLAGS.IQMSGFLAG_INFORMATION;
 
 			M_IQINFO_GETNETWORKINFO m = new M_IQINFO_GETNETWORKINFO();
 			m.Guid = Guid;

@@ -51,8 +51,6 @@ namespace TELTANEX.VALRIBEX.Networking
 			Controls.Add(_Detail);
 		}
 
-		public ListBox.ObjectCollection Items { get { return _List.Items; } }
-
 		public void AddMessageItem(IQTraceMessageItem item)
 		{
 			Add(item.ToString(), item);

@@ -18,6 +18,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		#region Implements IPhy
 		public void Start(Hashtable startupParams)
 		{
+			SerialPty.Enable();
 			_Port = new SerialPort((string)startupParams["RS232Port"], int.Parse((string)startupParams["RS232BaudRate"]), Parity.None, 8, StopBits.One);
 			_Port.Handshake = Handshake.None;
 			try
