@@ -107,6 +107,23 @@ public class StorageTests : TSeriesPeers
 		node.NodeManager.SendGetSoftwareVersion();
 		WaitFor(() => node.NodeManager.SoftwareVersion == "2.01");
 
+		// the device's SV list replaces the object's SVs: they print, take a value in range, and a
+		// bump from the device is added as it came and sent back in the SV's type
+		IQNetAddress host = new IQNetAddress(1), device = new IQNetAddress(2, 1, 0x101);
+		Device.SendSetSvList(new SV_LIST_DATA[] { new SV_LIST_DATA(5, 0), new SV_LIST_DATA(6, 0) }, host, device);
+		WaitFor(() => utility.StateVariables.Contains(6) && !utility.StateVariables.Contains(0));
+		using (StreamWriter s = new StreamWriter(Path.Combine(Path.GetTempPath(), "StorageTests-svlist.htm")))
+			Assert.True(node.Execute("print", s));
+		utility.StateVariables[5].Value = 50;
+		Assert.Equal((byte)50, utility.StateVariables[5].Value);
+		Device.SendMultiSvBump(new SV_DATA_VAL[] { new SV_DATA_VAL(5, eSvValueTypes.S8, (sbyte)-4) }, host, device);
+		WaitFor(() => ((byte)46).Equals(utility.StateVariables[5].Value));
+		SV_DATA_VAL[] sent = null;
+		Device.ReceiveMultiSvSet += (svs, d, s, f) => sent = svs;
+		Assert.True(utility.SendSetStateVariables());
+		WaitFor(() => sent != null);
+		Assert.Contains(sent, v => v.ID == 5 && ((byte)46).Equals(v.Val));
+
 		node.Online = false;
 		Assert.Equal(new[] { false }, online.ToArray());
 		Assert.False(utility.SendSetStateVariables());

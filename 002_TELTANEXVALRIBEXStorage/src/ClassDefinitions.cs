@@ -303,6 +303,11 @@ namespace TELTANEX.VALRIBEX.Storage
             InsertOrder.Add(s.ID);
         }
 
+        protected override void OnClearComplete()
+        {
+            InsertOrder.Clear();
+        }
+
         public StateVariable this[ushort ID]
         {
             get

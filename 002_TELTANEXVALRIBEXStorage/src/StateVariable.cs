@@ -633,9 +633,9 @@ public abstract class StateVariable : IDisposable
     
     protected internal virtual void _Bump(eSvValueTypes type, object val)
     {	// cast any value to current value+delta
-        Double Delta = (Double)this.Cast(eSvValueTypes.Double, val);
+        Double Delta = System.Convert.ToDouble(val);
         Double curr  = (Double)this.Cast(eSvValueTypes.Double, this._Value);
-        this._Value = curr + Delta;
+        this._Value = this.Cast(this.DataType, curr + Delta);
     }
     
     protected internal virtual ushort _Percent

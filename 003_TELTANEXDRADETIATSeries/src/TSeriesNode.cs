@@ -31,6 +31,8 @@ namespace TELTANEX.DRADETIA.TSeries
 		{
 			StateVariableTS sv = new StateVariableTS (o, eSvValueTypes.sv8);
 			sv.ID = Index;
+			sv.Min = (byte) 0;
+			sv.Max = sv.MaxSelect;
 			return sv;
 		}
 	}
