@@ -2,7 +2,7 @@ namespace VALVAVEL.telvero.Networking
 {
 	/// <summary>
 	/// One telvero message with its addresses, as it passes between telveroMessaging and a
-	/// Network.GUIConnection; Data holds the nLength bytes of the message.
+	/// Network.GUIConnection; Data holds the bytes of the message, nLength their count up to 255.
 	/// </summary>
 	public class FRAME
 	{
