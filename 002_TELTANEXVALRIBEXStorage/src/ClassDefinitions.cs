@@ -186,7 +186,7 @@ namespace TELTANEX.VALRIBEX.Storage
             for (int i = 0; i < unitMnemonics.Length; ++i)
             {
                 eSvUnits unit = (eSvUnits)Enum.Parse(typeof(eSvUnits), unitMnemonics[i].Trim());
-                unitMnemonics[i] = this[unit].Name;
+                unitMnemonics[i] = (this[unit] != null) ? this[unit].Name : unit.ToString();
             }
             return (unitMnemonics);
         }
@@ -257,6 +257,7 @@ namespace TELTANEX.VALRIBEX.Storage
 
         public double Convert(double dVal, eSvUnits from, eSvUnits to)
         {
+            if (from == to) return dVal;
             return this[from].ToFactors[to].Convert(dVal);
         }
 
@@ -524,7 +525,7 @@ namespace TELTANEX.VALRIBEX.Storage
         {
             lock (Lock)
             {
-                foreach (Delegate d in _Collection)
+                foreach (Delegate d in _Collection.ToArray())
                 {
                     if (d != null)
                     {
@@ -549,7 +550,7 @@ namespace TELTANEX.VALRIBEX.Storage
             lock (Lock)
             {
                 o = args[0];
-                foreach (Delegate d in _Collection)
+                foreach (Delegate d in _Collection.ToArray())
                 {
                     if (d != null)
                     {
