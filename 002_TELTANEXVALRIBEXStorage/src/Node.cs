@@ -292,6 +292,7 @@ namespace TELTANEX.VALRIBEX.Storage
             }
             catch (Exception)
             {
+                throw;
             }
 		}
         
@@ -312,55 +313,61 @@ namespace TELTANEX.VALRIBEX.Storage
                 throw new Exception("FromXml filed because the ClassName was different than the target.");
             }
             
-            string name = r.GetAttribute("Name");
-            this.Address = XmlConvert.ToUInt16(r.GetAttribute("Address"));
+            try
+            {
+                string name = r.GetAttribute("Name");
+                this.Address = XmlConvert.ToUInt16(r.GetAttribute("Address"));
 
-            // dispose/clear out the virtual devices
-            this.VirtualDevices.Dispose();
+                // dispose/clear out the virtual devices
+                this.VirtualDevices.Dispose();
 
-			while (r.Read())
-			{
-				if (r.IsEmptyElement == false)
+				while (r.Read())
 				{
-					if (r.NodeType == XmlNodeType.Element)
+					if (r.IsEmptyElement == false)
 					{
-						switch (r.Name)
+						if (r.NodeType == XmlNodeType.Element)
 						{
-							case "ProductIndex":
-                                this.ProductIndex = XmlConvert.ToByte(r.ReadString());
-								break;
-							case "X":
-								_Location.X = XmlConvert.ToInt16(r.ReadString());
-								break;
-							case "Y":
-								_Location.Y = XmlConvert.ToInt16(r.ReadString());
-								break;
-                            case "VIRTUAL_DEVICE":
-                                // get the vd index
-                                byte index = XmlConvert.ToByte(r.GetAttribute("VD_INDEX"));
+							switch (r.Name)
+							{
+								case "ProductIndex":
+                                    this.ProductIndex = XmlConvert.ToByte(r.ReadString());
+									break;
+								case "X":
+									_Location.X = XmlConvert.ToInt16(r.ReadString());
+									break;
+								case "Y":
+									_Location.Y = XmlConvert.ToInt16(r.ReadString());
+									break;
+                                case "VIRTUAL_DEVICE":
+                                    // get the vd index
+                                    byte index = XmlConvert.ToByte(r.GetAttribute("VD_INDEX"));
 
-                                // see if we have a copy of it, if not, make an instance of it
-                                if (!this.VirtualDevices.Contains(index))
-                                    this.VirtualDevices.Add(this.VirtualDeviceFactory(index));
-								// load our setting
-                                this.VirtualDevices[index].FromXml(r);
+                                    // see if we have a copy of it, if not, make an instance of it
+                                    if (!this.VirtualDevices.Contains(index))
+                                        this.VirtualDevices.Add(this.VirtualDeviceFactory(index));
+									// load our setting
+                                    this.VirtualDevices[index].FromXml(r);
 
-                                // if this is the first vd, set the name of our device to that
-                                if (index == 0)
-                                    this.Name = name;
+                                    // if this is the first vd, set the name of our device to that
+                                    if (index == 0)
+                                        this.Name = name;
 
-                                break;
+                                    break;
+							}
+						}
+						else if (r.NodeType == XmlNodeType.EndElement)
+						{
+							if (r.Name == "Node")
+								break;
 						}
 					}
-					else if (r.NodeType == XmlNodeType.EndElement)
-					{
-						if (r.Name == "Node")
-							break;
-					}
 				}
-			}
 
-			this.Busy = false;
+			}
+			finally
+			{
+				this.Busy = false;
+			}
 		}
 		
 		public virtual void Dispose()
@@ -380,20 +387,28 @@ namespace TELTANEX.VALRIBEX.Storage
 			if (!System.IO.Directory.Exists(path))
 				System.IO.Directory.CreateDirectory(path);
 			System.IO.Directory.SetCurrentDirectory(path);
-			
-			string printfilename = "Print.htm";
-			StreamWriter printfile = File.CreateText(printfilename);
-
-			object[] args = new object[]{printfile};
-			this.Execute("print",args);
-
-			printfile.Close();
-			
-			FileInfo file = new FileInfo(printfilename);
-			if (file.Exists)
-				System.Diagnostics.Process.Start(file.FullName);
-			
-			System.IO.Directory.SetCurrentDirectory(current);
+			try
+			{
+				string printfilename = "Print.htm";
+				StreamWriter printfile = File.CreateText(printfilename);
+				try
+				{
+					object[] args = new object[]{printfile};
+					this.Execute("print",args);
+				}
+				finally
+				{
+					printfile.Close();
+				}
+				
+				FileInfo file = new FileInfo(printfilename);
+				if (file.Exists)
+					System.Diagnostics.Process.Start(file.FullName);
+			}
+			finally
+			{
+				System.IO.Directory.SetCurrentDirectory(current);
+			}
 		}
 		
 		protected virtual void Print(StreamWriter s)
@@ -835,6 +850,8 @@ namespace TELTANEX.VALRIBEX.Storage
 				// hook up net events to local handlers
 				if (value != null)
 				{
+					if (_Messaging != null)
+						Messaging = null;
 					_Messaging = value;
 						
 					// Subscriptions
@@ -1353,7 +1370,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			IQNetAddress Src, 
 			UInt16 Flags)
 		{
-			if (Src.node != Address)
+			if (Src.node != this.Address)
 				return;
 			
 			this._LastFlags = Flags;
