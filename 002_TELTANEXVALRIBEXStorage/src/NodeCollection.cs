@@ -207,6 +207,11 @@ namespace TELTANEX.VALRIBEX.Storage
 			}
 			Dictionary.Clear();
 		}
+
+		protected override void OnClearComplete()
+		{
+			InsertOrder.Clear();
+		}
 	}
 
 	#region VirtualDeviceCollection
@@ -383,7 +388,18 @@ namespace TELTANEX.VALRIBEX.Storage
 				}
 				return null;
 			}
-			set{_Collection[index] = value;}
+			set
+			{
+				for(int i = 0; i < _Collection.Count; i++)
+				{
+					if(((VirtualDevice)_Collection[i]).Index == index)
+					{
+						_Collection[i] = value;
+						return;
+					}
+				}
+				_Collection.Add(value);
+			}
 		}
 		#endregion
 		
