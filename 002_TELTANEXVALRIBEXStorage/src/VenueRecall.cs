@@ -30,6 +30,7 @@ namespace TELTANEX.VALRIBEX.Storage
 		public void FromXml(XmlTextReader r)
 		{
 			uVenueRecall = UInt16.Parse(r.GetAttribute("uVenueRecall"));
+			Actions = new ActionCollection();
 
 			while(r.Read())
 			{
