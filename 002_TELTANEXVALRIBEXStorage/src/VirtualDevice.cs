@@ -88,7 +88,7 @@ namespace TELTANEX.VALRIBEX.Storage
 
 				w.WriteEndElement();
 			}
-			catch (Exception){}
+			catch (Exception){ throw; }
 		}
 
 		public override void FromXml( XmlTextReader r )
