@@ -133,6 +133,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                // character below.
                byte[] mybuf = new byte[stream.Length];
                stream.Read(mybuf, 0, (int)stream.Length);
+               stream.Close();
                //count number of lines
                int count = -1;
                // count ends as the number of CR bytes minus one, and the parse loop loads that
@@ -180,6 +181,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                      {
                         b_line = false;
                         num_char++;
+                        continue;
                      }
                      if (b_line)
                      {
@@ -277,10 +279,10 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                   _Messaging.ReceiveSystemDidStartFlashDownload += new telveroMessaging.ReceiveSystemDidStartFlashDownloadHandler(ReceiveStartFlash);
                   _Messaging.ReceiveSystemDidEndFlashDownload += new telveroMessaging.ReceiveSystemDidEndFlashDownloadHandler(ReceiveEndFlash);
                   _Messaging.ReceiveSystemDidWriteFlash += new telveroMessaging.ReceiveSystemDidWriteFlashHandler(ReceiveWriteFlash);
-                  _Messaging.Start();
                   // The event was created signaled, so it is reset here; otherwise WaitOne would
                   // return at once without any reply.
                   _event.Reset();
+                  _Messaging.Start();
                   if (_event.WaitOne(5000, false))
                   { 
                      Status.Text = "NORVIDOR 4300 Device found 'Update' to start flash.";

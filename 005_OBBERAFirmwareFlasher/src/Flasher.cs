@@ -192,9 +192,10 @@ namespace OBBERA.__Firmware_Flasher
                         if (streamBuffer[index] == 0x20)
                         {
                             data_state = false;
-                            // The space itself is skipped, and the character after it is the first
-                            // one appended to addr.
+                            // The space itself is skipped; the character after it is read on the
+                            // next pass, so a line break right after the space still ends the line.
                             index++;
+                            continue;
                         }
                         if (data_state)
                             data += (char)streamBuffer[index];
@@ -285,10 +286,10 @@ namespace OBBERA.__Firmware_Flasher
                     _Messaging.ReceiveSystemDidEndFlashDownload += new VALVAVEL.telvero.Networking.telveroMessaging.ReceiveSystemDidEndFlashDownloadHandler(ReceiveEndFlash);
                     _Messaging.ReceiveSystemDidWriteFlash += new VALVAVEL.telvero.Networking.telveroMessaging.ReceiveSystemDidWriteFlashHandler(ReceiveWriteFlash);
 
-                    _Messaging.Start();
-                    // Reset after Start, so only an identify reply that sets the event after this
-                    // point ends the wait.
+                    // Reset before Start, so only an identify reply to this Start ends the wait,
+                    // however quickly it comes.
                     _event.Reset();
+                    _Messaging.Start();
 
                     // Waits up to 5 seconds for ReceiveNetworkIdentify, which also records _id.
                     // With no reply the speaker is assumed not to be in flash mode.
