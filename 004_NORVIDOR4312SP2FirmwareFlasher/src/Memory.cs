@@ -93,6 +93,11 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
         /// <param name="Page_Index"></param>
         public void NextPage(ref uint Meg_Index, ref uint Block_Index, ref uint Page_Index)
         {
+            if (Number_Defined_Locations == 0)
+            {
+                throw new InvalidOperationException("No defined memory locations.");
+            }
+
             Page_Index++;
             if (Page_Index == 256)
             {
@@ -112,12 +117,34 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
             while (MemoryImage[Meg_Index] == null)
             {
                 Meg_Index++;
+                if (Meg_Index == 256)
+                {
+                    Meg_Index = 0;
+                }
+                Block_Index = 0;
+                Page_Index = 0;
             }
 
             var Meg = MemoryImage[Meg_Index];
             while (Meg[Block_Index] == null)
             {
                 Block_Index++;
+                Page_Index = 0;
+                if (Block_Index == 256)
+                {
+                    Block_Index = 0;
+
+                    do
+                    {
+                        Meg_Index++;
+                        if (Meg_Index == 256)
+                        {
+                            Meg_Index = 0;
+                        }
+                    } while (MemoryImage[Meg_Index] == null);
+
+                    Meg = MemoryImage[Meg_Index];
+                }
             }
 
             var Block = Meg[Block_Index];
