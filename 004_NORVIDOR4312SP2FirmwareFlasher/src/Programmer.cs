@@ -138,7 +138,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                         {
                             return false;
                         }
-                        if ((S_Type_Char == 1) || (S_Type_Char == 2) || (S_Type_Char == 9))
+                        if ((S_Type_Char == 1) || (S_Type_Char == 2) || (S_Type_Char == 8) || (S_Type_Char == 9))
                         {
                             break;
                         }
@@ -153,7 +153,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                     return false;
                 }
 
-                if ((Byte_Count < 3) || ((S_Type_Char == 2) && (Byte_Count < 4)))
+                if ((Byte_Count < 3) || (((S_Type_Char == 2) || (S_Type_Char == 8)) && (Byte_Count < 4)))
                 {
                     return false;
                 }
@@ -182,7 +182,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                 Checksum += Data;
                 Address += Data;
 
-                if (S_Type_Char == 2)
+                if ((S_Type_Char == 2) || (S_Type_Char == 8))
                 {
                     Address <<= 8;
                     x = Get_Byte(file, ref Data);
@@ -231,7 +231,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                     return false;
                 }
 
-                if (S_Type_Char == 9)
+                if ((S_Type_Char == 9) || (S_Type_Char == 8))
                 {
                     break;
                 }
@@ -262,6 +262,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
         private bool Load_Hex_Record(Stream file, int Offset)
         {
             byte Type;
+            var Upper_Address = 0;
             do
             {
                 Type = 0;
@@ -269,6 +270,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                 byte Data = 0;
                 byte Checksum;
                 int Address;
+                var Segment = 0;
                 int c;
 
                 do
@@ -313,7 +315,7 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                 Checksum += Data;
 
                 Address += Data;
-                Address += Offset;
+                Address += Offset + Upper_Address;
 
                 x = Get_Byte(file, ref Type);
                 if ((x == E_Exit_Code.INVALID_CHARACTER) || (x == E_Exit_Code.EOL_RECEIVED) ||
@@ -334,7 +336,14 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                         return false;
                     }
 
-                    Define(Address++, Data);
+                    if ((Type != 2) && (Type != 4))
+                    {
+                        Define(Address++, Data);
+                    }
+                    else
+                    {
+                        Segment = (Segment << 8) | Data;
+                    }
                     Checksum += Data;
                 }
 
@@ -350,6 +359,15 @@ namespace NORVIDOR_4312SP_2.__Firmware_Flasher
                 if (Checksum != 0)
                 {
                     return false;
+                }
+
+                if (Type == 2)
+                {
+                    Upper_Address = Segment << 4;
+                }
+                else if (Type == 4)
+                {
+                    Upper_Address = Segment << 16;
                 }
             } while (Type != 1);
             return true;
