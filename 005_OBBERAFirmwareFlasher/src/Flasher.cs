@@ -155,6 +155,7 @@ namespace OBBERA.__Firmware_Flasher
                 }
                 Byte[] streamBuffer = new Byte[my_stream.Length];
                 my_stream.Read(streamBuffer, 0, (int)my_stream.Length);
+                my_stream.Close();
                 // Starts at -1, so the loop below handles one line fewer than the number of
                 // carriage returns. For example, three CR-terminated lines give totalLines 2, and
                 // only the first two are loaded.
