@@ -38,7 +38,7 @@ namespace OBBERA.__Firmware_Flasher
                 else if (V == 'S') return E_Exit_Code.S_RECEIVED;
                 else if (V == ':') return E_Exit_Code.COLON_RECEIVED;
                 else return E_Exit_Code.INVALID_CHARACTER;
-            } else if (Get_Nibble(file, ref BL) != (int)E_Exit_Code.VALID_BYTE) {
+            } else if ((V = Get_Nibble(file, ref BL)) != (int)E_Exit_Code.VALID_BYTE) {
                 if (V == 0x0A || V == 0x0D) return E_Exit_Code.EOL_RECEIVED;
                 else if (V == -1) return E_Exit_Code.EOF_RECEIVED;
                 else if (V == 'S') return E_Exit_Code.S_RECEIVED;
@@ -93,14 +93,14 @@ namespace OBBERA.__Firmware_Flasher
                     if (Get_Nibble(file, ref s) != (int)E_Exit_Code.VALID_BYTE) { // this shouldn't mess anything up, since we already don't know how many bytes there were
                         return false;
                     }
-                } while (s != 1 && s != 2 && s != 9);
+                } while (s != 1 && s != 2 && s != 8 && s != 9);
 
                 if ((E = Get_Byte(file, ref Pulled_Byte)) == E_Exit_Code.INVALID_CHARACTER || E == E_Exit_Code.EOL_RECEIVED
                     || E == E_Exit_Code.EOF_RECEIVED || E == E_Exit_Code.S_RECEIVED || E == E_Exit_Code.COLON_RECEIVED) {
 
                     return false;
                 }
-                if (Pulled_Byte < 3 || (s == 2 && Pulled_Byte < 4)) {
+                if (Pulled_Byte < 3 || ((s == 2 || s == 8) && Pulled_Byte < 4)) {
                     return false;
                 }
 
@@ -119,7 +119,7 @@ namespace OBBERA.__Firmware_Flasher
                 }
                 Bytes_Remain += b0;
                 Address += b0;
-                if (s == 2) {
+                if (s == 2 || s == 8) {
                     Address = Address << 8;
                     if ((E = Get_Byte(file, ref b0)) == E_Exit_Code.INVALID_CHARACTER || E == E_Exit_Code.EOL_RECEIVED
                         || E == E_Exit_Code.EOF_RECEIVED || E == E_Exit_Code.S_RECEIVED || E == E_Exit_Code.COLON_RECEIVED) {
@@ -155,7 +155,7 @@ namespace OBBERA.__Firmware_Flasher
                     return false;
                 }
 
-                if (s == 9) return true;
+                if (s == 9 || s == 8) return true;
 
                 do {
                     V = Get_Nibble(file, ref Pulled_Byte);
@@ -174,6 +174,8 @@ namespace OBBERA.__Firmware_Flasher
 
         private bool Load_Hex_Record(Stream file, int Offset) {
             int V;
+            int Base = 0;
+            int Ext = 0;
             byte s = 0;
             byte b0 = 0;
             byte Pulled_Byte = 0;
@@ -216,13 +218,15 @@ namespace OBBERA.__Firmware_Flasher
                     return false;
                 }
                 Bytes_Remain += s;
+                Ext = 0;
                 while (Pulled_Byte-- != 0) {
                     if ((E = Get_Byte(file, ref b0)) == E_Exit_Code.INVALID_CHARACTER || E == E_Exit_Code.EOL_RECEIVED
                         || E == E_Exit_Code.EOF_RECEIVED || E == E_Exit_Code.S_RECEIVED || E == E_Exit_Code.COLON_RECEIVED) {
 
                         return false;
                     }
-                    Define(Address++, b0);
+                    if (s == 2 || s == 4) Ext = (Ext << 8) | b0;
+                    else Define(Base + Address++, b0);
                     Bytes_Remain += b0;
                 }
 
@@ -235,6 +239,8 @@ namespace OBBERA.__Firmware_Flasher
                 if (Bytes_Remain != 0) {
                     return false;
                 }
+                if (s == 4) Base = Ext << 16;
+                else if (s == 2) Base = Ext << 4;
                 if (s == 1) return true;
             }
         }
