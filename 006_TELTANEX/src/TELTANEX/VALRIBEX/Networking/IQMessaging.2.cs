@@ -37,6 +37,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			}
     
 			_TraceForm.Close();
+			_TraceForm = null;
 			_bNetworkTrace = false;
 		}
 
@@ -97,6 +98,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				else
 				{
 					_TraceForm.Close();				
+					_TraceForm = null;
 				}
       
 			}
@@ -198,7 +200,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
 		public bool SendDiscoInfo(IQNetAddress Dest, IQNetAddress Src, ushort RequestedKeepAliveRate, ushort Flags)
 		{ 
-			return SendDisco(Dest, Src, (ushort)Network.REQUESTED_KEEP_ALIVE_RATE, (ushort)(Flags | (ushort)(FLAGS.IQMSGFLAG_INFORMATION)));
+			return SendDisco(Dest, Src, RequestedKeepAliveRate, (ushort)(Flags | (ushort)(FLAGS.IQMSGFLAG_INFORMATION)));
 		}
 
 		public bool SendDiscoFailSafe(IQNetAddress Dest)
