@@ -343,16 +343,16 @@ namespace TELTANEX.VALRIBEX.Networking
 
             if (swapSrcDst)
             {
-                tmp = (IQNetAddress)Frame.Header.Src;
-			    Frame.Header.Src = Frame.Header.Dest;
-			    Frame.Header.Dest = tmp;
+                tmp = (IQNetAddress)msg.Header.Src;
+			    msg.Header.Src = msg.Header.Dest;
+			    msg.Header.Dest = tmp;
             }
 			msg.Header.Flags |= FLAGS.IQMSGFLAG_ERROR;
 			msg.Header.ErrorCode = ErrorCode;
 			msg.Header.ErrorString = ErrorString;
 			SendFrame(msg, null);
 
-			ushort tmp2 = Frame.Header.Dest.node;
+			ushort tmp2 = msg.Header.Dest.node;
 			int tmp3 = (int)logType.Error;   // TYPE
 			int tmp4 = (int)logCategory.All;   // CATEGORY
 			int tmp5 = (int)logPriority.High;   // PRIORITY
