@@ -200,10 +200,12 @@ namespace TELTANEX.VALRIBEX.Networking
 			catch( NetworkException ne )
 			{
 				int code = (int) ne.Code;
+				connected = false;
 				handlingReceive = false;
 			}
 			catch( System.Exception )
 			{
+				connected = false;
 				handlingReceive = false;
 			}
 			finally
