@@ -288,6 +288,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			NodeList = new ArrayList();
 			AdapterInfo.GetAdapters();
 			LocalIPAddr = LocalIP;
+			AppGuid = appGuid;
 			this.connectionTimeout = connectionTimeout;
 			foreach (IP_ADAPTER_INFO info in AdapterInfo.Adapters)
 			{
@@ -341,6 +342,8 @@ namespace TELTANEX.VALRIBEX.Networking
 		/// <param name="useProxySocket"></param>
 		private void connectProxy(bool useProxySocket)
 		{
+			if(running && Phy != null)
+				Phy.Stop();
 			Phy = new TCPPhy();
 			PhyAddress remoteEndPoint = new PhyAddress(proxyHost, proxyPort);
 			PhyAddress anyAddress = new PhyAddress(LocalIPAddr, serverPort);
@@ -351,6 +354,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				udpStream = Phy.getStream(anyAddress, remoteEndPoint, 1, connectionTimeout);
 				SendDisco(65535, FLAGS.IQMSGFLAG_INFORMATION);
 				Thread.Sleep(500);
+				udpStream.Close();
 			}
 			//build our disco message
 			if(useProxySocket)
@@ -389,6 +393,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			udpStream.Send(serializedFrame, payloadLen, TIMEOUT);
 
 			Frame.Header.Method = CE_METHOD.IQMSG_PREEVENT;
+			System.Buffer.BlockCopy(Frame.Header.ToByteArray(), 0, serializedFrame, 0, (int)Frame.Header.HeaderLen);
 			udpStream.Send(serializedFrame, payloadLen, TIMEOUT);
             }
         
@@ -720,7 +725,10 @@ namespace TELTANEX.VALRIBEX.Networking
 					// Now we need to tell the board that we've got a new ID.
 					if(changeAddr) 
 					{
-						this.NodeAddressChanged(this, nodeAddressOld, (ushort)(discoData.Node));
+						if(NodeAddressChanged != null)
+						{
+							this.NodeAddressChanged(this, nodeAddressOld, (ushort)(discoData.Node));
+						}
 						if(ConnectionInactive != null) 
 						{
 							ConnectionInactive(this, nodeAddressOld);
@@ -759,7 +767,10 @@ namespace TELTANEX.VALRIBEX.Networking
 				{
 					if(n.NodeAddr == Frame.Header.Src.node) 
 					{
-						ConnectionInactive(this, n.NodeAddr);
+						if(ConnectionInactive != null)
+						{
+							ConnectionInactive(this, n.NodeAddr);
+						}
 						RemoveNode(n.NodeAddr, n.SerialNr);
 						break;
 					}
@@ -887,7 +898,13 @@ namespace TELTANEX.VALRIBEX.Networking
 							Thread.Sleep(3000); // sleep 3 seconds. Not point in bombarding it
 							if(proxyConnection)
 							{
-								connectProxy(false);
+								try
+								{
+									connectProxy(false);
+								}
+								catch(NetworkException)
+								{
+								}
 							}
 							else
 							{
@@ -1120,6 +1137,14 @@ namespace TELTANEX.VALRIBEX.Networking
 							break;
 						}
 					}
+				}
+				foreach(IQNetNode n in DeadNodes)
+				{
+					if(ConnectionInactive != null) 
+					{
+						ConnectionInactive(this, n.NodeAddr);
+					}
+					RemoveNode(n.NodeAddr, n.SerialNr);
 				}
 			}
 		}
@@ -1583,8 +1608,9 @@ namespace TELTANEX.VALRIBEX.Networking
 				}
 				server.Stop();
 			}
-			catch(Exception) 
+			catch(Exception e) 
 			{
+				Console.WriteLine("Exception " + e.ToString() + " occurred in TCP server thread");
 			}
 		}
 
@@ -1596,15 +1622,18 @@ namespace TELTANEX.VALRIBEX.Networking
 		/// <param name="nodeAddr">The network node address of the device.</param>
 		public override INetInfo GetNetInfo(ushort nodeAddr)
 		{
-			foreach(IQNetNode n in NodeList) 
+			lock(NodeList)
 			{
-				if(n.NodeAddr == nodeAddr) 
+				foreach(IQNetNode n in NodeList) 
 				{
-					byte[] serial = null;
-					bool connected = false;
-					TCPIPNetworkInfo netInfo = null;
-					GetNetworkInfo(nodeAddr, ref serial, ref connected, ref netInfo);
-					return netInfo;
+					if(n.NodeAddr == nodeAddr) 
+					{
+						byte[] serial = null;
+						bool connected = false;
+						TCPIPNetworkInfo netInfo = null;
+						GetNetworkInfo(nodeAddr, ref serial, ref connected, ref netInfo);
+						return netInfo;
+					}
 				}
 			}
 			return null;
@@ -1615,8 +1644,8 @@ namespace TELTANEX.VALRIBEX.Networking
 			if(ConnectionInactive != null) 
 			{
 				ConnectionInactive(this, node.NodeAddr);
-				RemoveNode(node.NodeAddr, node.SerialNr);
 			}	
+			RemoveNode(node.NodeAddr, node.SerialNr);
 		}
 
 		public override NETWORK_ID GetNetworkType()
