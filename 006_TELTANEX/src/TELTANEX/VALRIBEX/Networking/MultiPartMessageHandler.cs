@@ -51,6 +51,12 @@ namespace TELTANEX.VALRIBEX.Networking
 
                     // First make sure we have state for the "pair" (src/dest)
                     NodeInstance ni = (NodeInstance)nodeHash[Frame.Header.Src.node];
+                    if (ni != null && Frame.Header.SequenceNum == Frame.Header.MultiStartSeq)
+                    {
+                        // A new multipart message from this node replaces any unfinished one
+                        nodeHash.Remove(Frame.Header.Src.node);
+                        ni = null;
+                    }
                     if (ni == null)
                     {
                         // If this starts starts mid-message, drop the frame so eventually a new node will 
