@@ -23,7 +23,7 @@ namespace TELTANEX.VALRIBEX.Networking
         }
         public override int SizeOf()
         {
-            return 5 + NetInfo.SizeOf(); // the five comes from 4 bytes for MaxMessageSize and 1 byte for NetworkID
+            return 5 + ( NetInfo != null ? NetInfo.SizeOf() : 0 ); // the five comes from 4 bytes for MaxMessageSize and 1 byte for NetworkID
         }
         public override byte[] ToByteArray()
         {
@@ -32,7 +32,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
             ToByteArray( tempArray, MaxMessageSize, ref c );
             ToByteArray( tempArray, NetworkID, ref c );
-            NetInfo.ToByteArray( tempArray, ref c );
+            if ( NetInfo != null ) NetInfo.ToByteArray( tempArray, ref c );
 
             return tempArray;
         }
@@ -41,13 +41,13 @@ namespace TELTANEX.VALRIBEX.Networking
         {
             ToByteArray( array, MaxMessageSize, ref c );
             ToByteArray( array, NetworkID, ref c );
-            NetInfo.ToByteArray( array, ref c );
+            if ( NetInfo != null ) NetInfo.ToByteArray( array, ref c );
         }
 
         public override void Twiddle()
         {
             Twiddle( ref MaxMessageSize );
-            NetInfo.Twiddle();
+            if ( NetInfo != null ) NetInfo.Twiddle();
         }
         public void FromByteArray( byte[] array, ref int c )
         {
