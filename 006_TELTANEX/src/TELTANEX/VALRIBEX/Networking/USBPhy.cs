@@ -58,12 +58,20 @@ namespace TELTANEX.VALRIBEX.Networking
 										success=myUSB.CT_HidD_SetFeature(myUSB.HidHandle,INFO);
 										return;
 									}
+									else
+									{
+										success=myUSB.CT_CloseHandle(myUSB.HidHandle);
+									}
 								}
 								else
 								{
 									success=myUSB.CT_CloseHandle(myUSB.HidHandle); 
 								}
 							}				
+							else
+							{
+								success=myUSB.CT_CloseHandle(myUSB.HidHandle);
+							}
 						}
 						else
 						{
@@ -72,6 +80,7 @@ namespace TELTANEX.VALRIBEX.Networking
 					}
 				}
 			}
+			myUSB.CT_SetupDiDestroyDeviceInfoList();
 			throw new NetworkException(NetworkException.CODES.NETWORK_USB_DEVICENOTFOUND);
 		}
 
