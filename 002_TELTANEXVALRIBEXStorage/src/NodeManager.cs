@@ -150,6 +150,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 

@@ -230,7 +230,7 @@ namespace TELTANEX.VALRIBEX.Storage
 				}
 				w.WriteEndElement(); // Object
 			}
-			catch(Exception){}
+			catch(Exception){ throw; }
 		}
 		public virtual void FromXml(XmlTextReader r)
 		{
