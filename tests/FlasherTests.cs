@@ -14,7 +14,7 @@ using F005 = OBBERA.__Firmware_Flasher;
 /// <summary>
 /// Both flashers' forms, clicked through as a user does, against the speaker stand-in (Speaker.exe)
 /// listed in a device list of their own; the flash files are tests/data (NORVIDOR4300.ini naming
-/// a.hex and b.hex, image.txt the speaker's image of them).
+/// a.hex and b.hex, its first line ending in a space, image.txt the speaker's image of them).
 /// </summary>
 public class FlasherTests : IDisposable
 {
@@ -207,7 +207,11 @@ public class FlasherTests : IDisposable
 		File.Delete(image);
 	}
 
-	/// <summary>Both copies of Programmer load Intel-hex and S-record files and refuse a bad checksum.</summary>
+	/// <summary>
+	/// Both copies of Programmer load Intel-hex and S-record files and refuse a bad checksum; an
+	/// extended linear address record moves the data after it (d.hex: 0x1FFF8), an S8 record ends
+	/// an S2 file (e.s28), and the search for the next defined address wraps round from a block's last page.
+	/// </summary>
 	[Theory]
 	[InlineData(typeof(F004.Programmer))]
 	[InlineData(typeof(F005.Programmer))]
@@ -224,5 +228,9 @@ public class FlasherTests : IDisposable
 		Assert.False((bool)call("IsDefined", new object[] { 0x1006 }));
 		Assert.False((bool)call("Load_Hex_Record", new object[] { Path.Combine(Data, "bad.hex"), 0 }));
 		Assert.False((bool)call("Load_S_Record", new object[] { Path.Combine(Data, "bad.s19") }));
+		Assert.True((bool)call("Load_Hex_Record", new object[] { Path.Combine(Data, "d.hex"), 0 }));
+		Assert.Equal((byte)0x18, call("Value", new object[] { 0x1FFFF }));
+		Assert.True((bool)call("Load_S_Record", new object[] { Path.Combine(Data, "e.s28") }));
+		Assert.True((int)call("NextDefined", new object[] { 0x1FFFF }) < 0x1FFFF);
 	}
 }

@@ -265,6 +265,7 @@ public class StorageTests : TSeriesPeers
 		o.StateVariables[1].Value = 42;
 		node.NodeManager.SoftwareVersion = "3.10";
 		node.NodeManager.VenueTable.Add(new VenueRecall(3, new ActionCollection(new Action("Scene 2", 2, 1, eAction.Scene))));
+		node.NodeManager.VenueTable.Add(new VenueRecall(4, new ActionCollection()));
 		string file = Path.Combine(Path.GetTempPath(), "StorageTests-node.xml");
 		Assert.True(node.SaveXml(file));
 
@@ -275,6 +276,9 @@ public class StorageTests : TSeriesPeers
 			r.ReadToFollowing("NODE");
 			loaded.FromXml(r);
 		}
+		// a venue recall without actions is saved again as it was loaded
+		Assert.True(loaded.SaveXml(file));
+		Assert.Contains("<VenueRecall uVenueRecall=\"4\">", File.ReadAllText(file));
 		Assert.Equal("Stage Left", loaded.Name);
 		Assert.Equal((byte)42, loaded.VirtualDevices[1].Objects[0x101].StateVariables[1].Value);
 		Assert.Equal("UTILITY", loaded.VirtualDevices[1].Objects[0x101].Name);
