@@ -1,6 +1,6 @@
 using System;
 
-// IQMessaging.5.cs - this partial is the receive side: frames from the GUI connection become events
+// IQMessaging.Receive.cs - this partial is the receive side: frames from the GUI connection become events
 
 namespace TELTANEX.VALRIBEX.Networking
 {
