@@ -352,17 +352,11 @@ namespace TELTANEX.VALRIBEX.Networking
 			msg.Header.ErrorString = ErrorString;
 			SendFrame(msg, null);
 
-			ushort tmp2 = msg.Header.Dest.node;
-			int tmp3 = (int)logType.Error;   // TYPE
-			int tmp4 = (int)logCategory.All;   // CATEGORY
-			int tmp5 = (int)logPriority.High;   // PRIORITY
-			DateTime tmp6 = System.DateTime.Now;
-			string tmp7 = "Sending Error Message";
-			string tmp8 = "System Architect had an error while communication with a device.  Error details:  " + 
-				"Header=" + Frame.Header.ToString() +
-				"    Code=" + ErrorCode +
-				"    Description=" + ErrorString;
-			TeltaNexLog.Log( tmp2, (logType)tmp3, (logCategory)tmp4, (logPriority)tmp5, tmp6, tmp7, tmp8);
+			TeltaNexLog.Log( msg.Header.Dest.node, logType.Error, logCategory.All, logPriority.High, System.DateTime.Now, "Sending Error Message",
+				"System Architect had an error while communication with a device.  Error details:  " + 
+					"Header=" + Frame.Header.ToString() +
+					"    Code=" + ErrorCode +
+					"    Description=" + ErrorString);
 		}
 
 		
