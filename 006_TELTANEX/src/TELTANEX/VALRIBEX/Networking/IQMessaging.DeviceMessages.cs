@@ -700,7 +700,7 @@ namespace TELTANEX.VALRIBEX.Networking
         private void ProcessInbound()
         {
             //Block to retrieve available device information
-            IQNetAddress dest = new IQNetAddress((ushort)65535);
+            IQNetAddress dest = new IQNetAddress(Protocol.IQNETWORK_BROADCAST_NODE);
             UInt32 numBroadCasts = 5;
             UInt32 numInfoBroadCasts = 5;
             SendDisco(dest, MyAddress, Network.REQUESTED_KEEP_ALIVE_RATE, FLAGS.IQMSGFLAG_INFORMATION);

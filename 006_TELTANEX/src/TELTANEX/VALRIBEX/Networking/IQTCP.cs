@@ -352,7 +352,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			if(proxyConnectionUDPConnect)
 			{
 				udpStream = Phy.getStream(anyAddress, remoteEndPoint, 1, connectionTimeout);
-				SendDisco(65535, FLAGS.IQMSGFLAG_INFORMATION);
+				SendDisco(IQNETWORK_BROADCAST_NODE, FLAGS.IQMSGFLAG_INFORMATION);
 				Thread.Sleep(500);
 				udpStream.Close();
 			}
@@ -371,7 +371,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
 			Frame.Header.Version = IQNET_CURRENT_VERSION;
 			Frame.Header.Src = new IQNetAddress(myNodeAddress, 0);
-			Frame.Header.Dest = new IQNetAddress(65535, 0);
+			Frame.Header.Dest = new IQNetAddress(IQNETWORK_BROADCAST_NODE, 0);
 			Frame.Header.Method = CE_METHOD.IQMSG_DISCO;
 			Frame.Header.HopCount = 2;
 			M_IQDATA_DISCO msg = new M_IQDATA_DISCO();
@@ -761,7 +761,7 @@ namespace TELTANEX.VALRIBEX.Networking
 					
 				}
 			}
-			if(Frame.Header.Method == 7) 
+			if(Frame.Header.Method == (ushort)METHODS.GOODBYE) 
 			{
 				foreach(IQNetNode n in NodeList) 
 				{

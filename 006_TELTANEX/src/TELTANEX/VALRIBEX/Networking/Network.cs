@@ -716,7 +716,7 @@ namespace TELTANEX.VALRIBEX.Networking
 					{
 
 						//send all protocols a multicast address		
-						if (nodeId == 65535)
+						if (nodeId == Protocol.IQNETWORK_BROADCAST_NODE)
 						{
 							t._Protocol.SendFrame(Frame);
 							frameSent = true;
