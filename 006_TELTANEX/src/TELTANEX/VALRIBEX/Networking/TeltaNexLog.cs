@@ -14,8 +14,8 @@ namespace TELTANEX.VALRIBEX.Networking
     public sealed class TeltaNexLog
     {
         public const ushort MaxMessageLength = 0xffff;
-        private static LogChangedDelegate cx;
-        private static NewLogEventDelegate cy;
+        private static LogChangedDelegate _LogChanged;
+        private static NewLogEventDelegate _NewLogEvent;
         public static bool ConsoleOut = true;
         public static bool MsgBoxOut = true;
         private static string Name = "EventLog";
@@ -26,7 +26,7 @@ namespace TELTANEX.VALRIBEX.Networking
         private static LogPreferences _Preferences;
         private static AutoResetEvent LogEvent;
         private static bool _Threading;
-        private static Thread T;
+        private static Thread _LoggerThread;
         private static int IncomingPressure;
         private static int DelayTime;
         private static OleDbConnection DBConnection;
@@ -38,12 +38,12 @@ namespace TELTANEX.VALRIBEX.Networking
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                cx = (LogChangedDelegate)Delegate.Combine(cx, value);
+                _LogChanged = (LogChangedDelegate)Delegate.Combine(_LogChanged, value);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                cx = (LogChangedDelegate)Delegate.Remove(cx, value);
+                _LogChanged = (LogChangedDelegate)Delegate.Remove(_LogChanged, value);
             }
         }
 
@@ -52,12 +52,12 @@ namespace TELTANEX.VALRIBEX.Networking
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                cy = (NewLogEventDelegate)Delegate.Combine(cy, value);
+                _NewLogEvent = (NewLogEventDelegate)Delegate.Combine(_NewLogEvent, value);
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                cy = (NewLogEventDelegate)Delegate.Remove(cy, value);
+                _NewLogEvent = (NewLogEventDelegate)Delegate.Remove(_NewLogEvent, value);
             }
         }
 
@@ -145,9 +145,9 @@ namespace TELTANEX.VALRIBEX.Networking
             {
                 IncomingPressure++;
             }
-            else if (cx != null)
+            else if (_LogChanged != null)
             {
-                cx();
+                _LogChanged();
             }
         }
 
@@ -173,8 +173,7 @@ namespace TELTANEX.VALRIBEX.Networking
                 int count = TruncateDB();
                 if (count > 0)
                 {
-                    string[] textArray1 = new string[] { eventDetail, "cleared at ", count.ToString(), ", " };
-                    eventDetail = string.Concat(textArray1);
+                    eventDetail = eventDetail + "cleared at " + count + ", ";
                 }
             }
             if (!_Threading && Preferences.DelayedUpdate)
@@ -182,10 +181,10 @@ namespace TELTANEX.VALRIBEX.Networking
                 DelayTime = Preferences.DelayTime;
                 _Threading = true;
                 LogEvent = new AutoResetEvent(false);
-                T = new Thread(new ThreadStart(TeltaNexLog.Tproc));
-                T.Name = "TeltaNexLogger";
-                T.Priority = ThreadPriority.BelowNormal;
-                T.Start();
+                _LoggerThread = new Thread(new ThreadStart(TeltaNexLog.Tproc));
+                _LoggerThread.Name = "TeltaNexLogger";
+                _LoggerThread.Priority = ThreadPriority.BelowNormal;
+                _LoggerThread.Start();
                 eventDetail = eventDetail + "updates delayed";
             }
             else if (_Threading && !Preferences.DelayedUpdate)
@@ -204,7 +203,7 @@ namespace TELTANEX.VALRIBEX.Networking
             if (_Threading)
             {
                 _Threading = false;
-                T.Join();
+                _LoggerThread.Join();
             }
         }
 
@@ -212,7 +211,7 @@ namespace TELTANEX.VALRIBEX.Networking
         {
             while (_Threading)
             {
-                bool flag = false;
+                bool changed = false;
                 while (true)
                 {
                     Thread.Sleep(DelayTime);
@@ -220,7 +219,7 @@ namespace TELTANEX.VALRIBEX.Networking
                     {
                         break;
                     }
-                    flag = true;
+                    changed = true;
                     IncomingPressure--;
                     if (IncomingPressure > 100)
                     {
@@ -229,9 +228,9 @@ namespace TELTANEX.VALRIBEX.Networking
                     }
                     Thread.Sleep(10);
                 }
-                if (flag && (cx != null))
+                if (changed && (_LogChanged != null))
                 {
-                    cx();
+                    _LogChanged();
                 }
             }
         }
@@ -244,9 +243,9 @@ namespace TELTANEX.VALRIBEX.Networking
             {
                 try
                 {
-                    ADOX.CatalogClass class2 = new ADOX.CatalogClass();
-                    class2.Create("Provider='Microsoft.Jet.OLEDB.4.0';" + "Data Source='" + str + "';" + "Mode=Share Deny Read|Share Deny Write;");
-                    class2 = null;
+                    ADOX.CatalogClass catalog = new ADOX.CatalogClass();
+                    catalog.Create("Provider='Microsoft.Jet.OLEDB.4.0';" + "Data Source='" + str + "';" + "Mode=Share Deny Read|Share Deny Write;");
+                    catalog = null;
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
                 }
@@ -268,13 +267,13 @@ namespace TELTANEX.VALRIBEX.Networking
                     command.ExecuteNonQuery();
                     DisconnectDB();
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    string str3 = null;
-                    dumpException(ref str3, exception2);
-                    Console.WriteLine(DateTime.Now + ": Exception '" + exception2.GetType().ToString() + "'\n" + str3);
+                    string dump = null;
+                    dumpException(ref dump, exception);
+                    Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                     Console.WriteLine(text);
-                    LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception2.GetType().ToString() + "'\n" + str3);
+                    LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                     LogMessageToErrorFile(text);
                     Reset();
                 }
@@ -294,11 +293,11 @@ namespace TELTANEX.VALRIBEX.Networking
                 }
                 catch (Exception exception)
                 {
-                    string str3 = null;
-                    dumpException(ref str3, exception);
-                    Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str3);
+                    string dump = null;
+                    dumpException(ref dump, exception);
+                    Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                     Console.WriteLine("ConnectString(" + connectionString + ")");
-                    LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str3);
+                    LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                     LogMessageToErrorFile("ConnectString(" + connectionString + ")");
                     Reset();
                 }
@@ -337,23 +336,22 @@ namespace TELTANEX.VALRIBEX.Networking
                 if (info.Exists)
                 {
                     string destFileName = ArchivePath;
-                    DirectoryInfo info2 = new DirectoryInfo(destFileName);
-                    if (!info2.Exists)
+                    DirectoryInfo archive = new DirectoryInfo(destFileName);
+                    if (!archive.Exists)
                     {
-                        info2.Create();
+                        archive.Create();
                     }
-                    string[] textArray1 = new string[] { destFileName, Name, "_", DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"), ".mdb" };
-                    destFileName = string.Concat(textArray1);
+                    destFileName = destFileName + Name + "_" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".mdb";
                     info.CopyTo(destFileName, true);
                     info.Delete();
                 }
             }
             catch (Exception exception)
             {
-                string str2 = null;
-                dumpException(ref str2, exception);
-                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
-                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
+                string dump = null;
+                dumpException(ref dump, exception);
+                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
+                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
             }
             SetupDB();
             GlobalLock.ReleaseMutex();
@@ -362,11 +360,11 @@ namespace TELTANEX.VALRIBEX.Networking
         private static int TruncateDB()
         {
             GlobalLock.WaitOne();
-            string sQL = "";
+            string sql = "";
             try
             {
-                sQL = "SELECT count(*) from " + Table;
-                OleDbCommand command = new OleDbCommand(sQL);
+                sql = "SELECT count(*) from " + Table;
+                OleDbCommand command = new OleDbCommand(sql);
                 command.Connection = ConnectDB();
                 int num = (int) command.ExecuteScalar();
                 DisconnectDB();
@@ -379,12 +377,12 @@ namespace TELTANEX.VALRIBEX.Networking
             }
             catch (Exception exception)
             {
-                string str2 = null;
-                dumpException(ref str2, exception);
-                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
-                Console.WriteLine("Query(" + sQL + ")");
-                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
-                LogMessageToErrorFile("Query(" + sQL + ")");
+                string dump = null;
+                dumpException(ref dump, exception);
+                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
+                Console.WriteLine("Query(" + sql + ")");
+                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
+                LogMessageToErrorFile("Query(" + sql + ")");
                 Reset();
             }
             DisconnectDB();
@@ -404,9 +402,9 @@ namespace TELTANEX.VALRIBEX.Networking
         private static int InsertRow(LogEntry li)
         {
             int result = 0;
-            if (Preferences.FireNewLogEvent && (cy != null))
+            if (Preferences.FireNewLogEvent && (_NewLogEvent != null))
             {
-                cy(li);
+                _NewLogEvent(li);
             }
             if (_Reset || !File.Exists(Path + @"\" + Name + ".mdb"))
             {
@@ -450,11 +448,11 @@ namespace TELTANEX.VALRIBEX.Networking
             }
             catch (Exception exception)
             {
-                string str2 = null;
-                dumpException(ref str2, exception);
-                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
+                string dump = null;
+                dumpException(ref dump, exception);
+                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                 Console.WriteLine("Query(" + cmdText + ")");
-                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str2);
+                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                 LogMessageToErrorFile("Query(" + cmdText + ")");
                 Reset();
             }
@@ -473,11 +471,11 @@ namespace TELTANEX.VALRIBEX.Networking
             {
                 info.Create();
             }
-            string str2 = path + "EventLogErrors.txt";
+            string dump = path + "EventLogErrors.txt";
             StreamWriter writer;
             try
             {
-                writer = new StreamWriter(new FileStream(str2, FileMode.Append, FileAccess.Write, FileShare.Read));
+                writer = new StreamWriter(new FileStream(dump, FileMode.Append, FileAccess.Write, FileShare.Read));
             }
             catch (IOException)
             {
@@ -528,11 +526,11 @@ namespace TELTANEX.VALRIBEX.Networking
             }
             catch (Exception exception)
             {
-                string str3 = null;
-                dumpException(ref str3, exception);
-                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str3);
+                string dump = null;
+                dumpException(ref dump, exception);
+                Console.WriteLine(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                 Console.WriteLine("ConnectString(" + connectionString + ")");
-                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + str3);
+                LogMessageToErrorFile(DateTime.Now + ": Exception '" + exception.GetType().ToString() + "'\n" + dump);
                 LogMessageToErrorFile("ConnectString(" + connectionString + ")");
             }
             adapter.SelectCommand = new OleDbCommand("select * from " + Table, selectConnection);
