@@ -25,7 +25,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			{
 				int id1 = ((Node)x).Address;
 				int id2 = ((Node)y).Address;
-				return ((int)id1 - (int)id2);
+				return (id1 - id2);
 			}
 		}
 		#endregion
@@ -235,7 +235,7 @@ namespace TELTANEX.VALRIBEX.Storage
 			{
 				int id1 = ((VirtualDevice)x).Index;
 				int id2 = ((VirtualDevice)y).Index;
-				return ((int)id1 - (int)id2);
+				return (id1 - id2);
 			}
 		}
 		#endregion

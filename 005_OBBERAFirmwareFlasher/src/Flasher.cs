@@ -216,7 +216,7 @@ namespace OBBERA.__Firmware_Flasher
 
                 // Only slot 0 is used: the whole file goes to memory space 0, the main memory
                 // code.
-                _passMem[0] = (Programmer)prog;
+                _passMem[0] = prog;
                 _passSpace[0] = 0;
 
                 WriteData();

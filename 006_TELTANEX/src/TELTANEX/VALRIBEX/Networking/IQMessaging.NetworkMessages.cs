@@ -200,7 +200,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
 		public bool SendDiscoInfo(IQNetAddress Dest, IQNetAddress Src, ushort RequestedKeepAliveRate, ushort Flags)
 		{ 
-			return SendDisco(Dest, Src, RequestedKeepAliveRate, (ushort)(Flags | (ushort)(FLAGS.IQMSGFLAG_INFORMATION)));
+			return SendDisco(Dest, Src, RequestedKeepAliveRate, (ushort)(Flags | FLAGS.IQMSGFLAG_INFORMATION));
 		}
 
 		public bool SendDiscoFailSafe(IQNetAddress Dest)
@@ -235,7 +235,7 @@ namespace TELTANEX.VALRIBEX.Networking
 
 		public bool SendDiscoFailSafeInfo(IQNetAddress Dest, IQNetAddress Src, ushort Flags)
 		{
-			return SendDiscoFailSafe(Dest, Src, (ushort)(Flags | (ushort)FLAGS.IQMSGFLAG_INFORMATION));
+			return SendDiscoFailSafe(Dest, Src, (ushort)(Flags | FLAGS.IQMSGFLAG_INFORMATION));
 		}
 
 		public bool SendGetNetworkInfoRequest(GUID_BLOCK_TYPE Guid, IQNetAddress Dest)

@@ -384,7 +384,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			int payloadLen = (int)Frame.Header.TotalPacketLength;
 			ushort destNode = Frame.Header.Dest.node;
 
-			byte[] serializedFrame = new byte[(int)payloadLen];
+			byte[] serializedFrame = new byte[payloadLen];
 		
 			System.Buffer.BlockCopy(Frame.Header.ToByteArray(), 0, serializedFrame, 0, (int)Frame.Header.HeaderLen);
 			if (Frame.Payload != null)
@@ -1032,7 +1032,7 @@ namespace TELTANEX.VALRIBEX.Networking
 			int payloadLen = (int)Frame.Header.TotalPacketLength;
 			ushort destNode = Frame.Header.Dest.node;
 
-			byte[] serializedFrame = new byte[(int)payloadLen];
+			byte[] serializedFrame = new byte[payloadLen];
 		
 			System.Buffer.BlockCopy(Frame.Header.ToByteArray(), 0, serializedFrame, 0, (int)Frame.Header.HeaderLen);
 			if (Frame.Payload != null)
