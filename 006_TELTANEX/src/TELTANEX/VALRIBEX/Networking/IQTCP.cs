@@ -302,7 +302,6 @@ namespace TELTANEX.VALRIBEX.Networking
 					{
 						LocalMacAddr[i] = info.Address[i];
 					}
-					AppGuid = appGuid;
 					LocalDHCP = (info.DhcpEnabled == 1 ?  true : false);
 					break;
 				}
