@@ -84,6 +84,7 @@ public class NetworkingMessagingTests : IDisposable
 			b.SendGetNetworkInfo(g, new System.Collections.ArrayList { new NetworkInfoInteraceData(512, (byte)NETWORK_ID.USB, usb) }, s);
 		};
 		a.ReceiveGetNetworkInfo += delegate(GUID_BLOCK_TYPE g, System.Collections.ArrayList list, IQNetAddress d, IQNetAddress s, ushort f) { got["netInfo"] = list[0]; };
+		b.ReceiveSetVdIoList += delegate(ushort node, ROUTING_DATA_LIST_LIST[] list, IQNetAddress d, IQNetAddress s, ushort f) { got["vdIoSet"] = f; };
 
 		a.SendMultiSvSet(new SV_DATA_VAL[] { new SV_DATA_VAL(7, eSvValueTypes.S16, (short)-5), new SV_DATA_VAL(8, eSvValueTypes.UTF8_String, "gain"),
 			new SV_DATA_VAL(9, eSvValueTypes.Float, 1.5f), new SV_DATA_VAL(10, eSvValueTypes.UShort, SVFLAGS.SV_FLAG_READONLY) }, dev);
@@ -95,7 +96,8 @@ public class NetworkingMessagingTests : IDisposable
 		a.SendGetVDList("wg", dev);
 		a.SendDescribeVD(dev, a.MyAddress, FLAGS.IQMSGFLAG_REQACK);   // nobody handles it at b: b acknowledges it
 		a.SendGetNetworkInfoRequest(new GUID_BLOCK_TYPE(), dev);
-		WaitFor(() => got.Count == 10);
+		a.SendSetVdIoList(1, new ROUTING_DATA_LIST_LIST[0], dev);
+		WaitFor(() => got.Count == 11);
 
 		Assert.Equal((ushort)1, got["disco"]);
 		SV_DATA_VAL[] set = (SV_DATA_VAL[])got["set"];
@@ -115,6 +117,7 @@ public class NetworkingMessagingTests : IDisposable
 		NetworkInfoInteraceData iface = (NetworkInfoInteraceData)got["netInfo"];
 		Assert.Equal(512u, iface.MaxMessageSize);
 		Assert.Equal(115200u, ((USBNetInfo)iface.NetInfo).baud);
+		Assert.Equal(0, (ushort)got["vdIoSet"] & FLAGS.IQMSGFLAG_INFORMATION);	// a request, not a reply
 		string trace = string.Join("\n", ((ListBox)a.TraceForm.Controls[0]).Items.Cast<object>());
 		Assert.Contains("SEND    MULTI_SV_SET", trace);
 		Assert.Contains("RECEIVE IQMSG_GETVDLIST", trace);

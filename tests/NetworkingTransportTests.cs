@@ -116,7 +116,9 @@ class Peer {
 	bool ok = Wait(active, 20000);
 	for (int i = 0; i < 30 && !Wait(got, 500); i++) m.SendLocate(7, new GUID_BLOCK_TYPE(), new IQNetAddress(far));
 	for (int i = 0; i < 6; i++) { m.SendLocate(7, new GUID_BLOCK_TYPE(), new IQNetAddress(far)); Thread.Sleep(500); }
-	Console.WriteLine(""active="" + ok + "" locate="" + got.WaitOne(0));
+	byte[] serial = null; bool connected = false; string info = null;
+	n.GetNetworkInfoString(far, ref serial, ref connected, ref info);
+	Console.WriteLine(""active="" + ok + "" locate="" + got.WaitOne(0) + "" "" + info);
 	m.Stop(); n.CloseAllConnections();
 	return 0; } }";
 
@@ -152,6 +154,9 @@ class Peer {
 	[Fact]
 	public void TcpBetweenNamespacesCarriesMessages()
 	{
+		Network bad = new Network();
+		Assert.Throws<FormatException>(() => bad.OpenTCPConnection("no address", 3804, 1, true, 5000, new byte[16]));
+		bad.CloseAllConnections();
 		if (Environment.UserName != "root" || !File.Exists("/usr/sbin/ip") && !File.Exists("/sbin/ip"))
 			return;
 		string dir = Path.Combine(Path.GetTempPath(), "iqtcp" + Process.GetCurrentProcess().Id), ns = "iqt" + Process.GetCurrentProcess().Id;
@@ -173,6 +178,7 @@ class Peer {
 			t.Join();
 			Assert.Contains("active=True locate=True", outA);
 			Assert.Contains("active=True locate=True", outB);
+			Assert.Contains("IP=10.213.0.2,", outA);
 		}
 		finally
 		{
@@ -207,7 +213,7 @@ class Peer {
 
 	/// <summary>
 	/// Without a database (no Jet OLE DB provider under Mono) a log entry still reaches NewLogEvent
-	/// and the process lives on: run apart, as the test host forgives what would end a program
+	/// and the process lives on, and a handler that throws leaves the log to other threads: run apart, as the test host forgives what would end a program
 	/// (an exception in a finalizer).
 	/// </summary>
 	[Fact]
@@ -221,10 +227,17 @@ using System; using TELTANEX.VALRIBEX.Networking;
 class L { static void Main() {
 	TeltaNexLog.NewLogEvent += e => Console.WriteLine(""event "" + e.EventName);
 	TeltaNexLog.Log(5, logType.Error, logCategory.Application, logPriority.High, DateTime.Now, ""no database"", ""here"");
+	TeltaNexLog.NewLogEvent += e => { if (e.EventName == ""throws"") throw new InvalidOperationException(); };
+	try { TeltaNexLog.Log(5, logType.Error, logCategory.Application, logPriority.High, DateTime.Now, ""throws"", """"); } catch (InvalidOperationException) {}
+	System.Threading.Thread t = new System.Threading.Thread(() => TeltaNexLog.Log(5, logType.Info, logCategory.Application, logPriority.Low, DateTime.Now, ""other thread"", """"));
+	t.IsBackground = true; t.Start();
+	Console.WriteLine(t.Join(5000) ? ""logged after a handler threw"" : ""blocked"");
 	GC.Collect(); GC.WaitForPendingFinalizers();
 	Console.WriteLine(""process alive""); } }").Split(new[] { ' ' }, 2);
 			string o = Run(p[0], p[1], dir);
 			Assert.Contains("event no database", o);
+			Assert.Contains("event other thread", o);
+			Assert.Contains("logged after a handler threw", o);
 			Assert.Contains("process alive", o);
 		}
 		finally

@@ -377,7 +377,6 @@ namespace TELTANEX.VALRIBEX.Networking
          IQNetAddress Src, ushort Flags)
         {
             IQFRAME Frame = CreateFrame(METHODS.IQMSG_SETVDIOLIST, Dest, Src, Flags);
-            Frame.Header.Flags = Frame.Header.Flags | FLAGS.IQMSGFLAG_INFORMATION;
             M_IQINFO_GETVDIOLIST Payload = new M_IQINFO_GETVDIOLIST();
             Payload.SourceNode = SourceNode;
             Payload.VdList = (ROUTING_DATA_LIST_LIST[])VdList.Clone();

@@ -592,6 +592,13 @@ namespace TELTANEX.VALRIBEX.Networking
                 val = tmp;
                 return;
             }
+            if ( val.GetType() == typeof( ulong ) )
+            {
+                ulong tmp = 0;
+                FromByteArray( array, ref tmp, ref c, twiddle );
+                val = tmp;
+                return;
+            }
             if ( val.GetType() == typeof( float ) )
             {
                 float tmp = 0;
@@ -955,7 +962,7 @@ namespace TELTANEX.VALRIBEX.Networking
             int structSize = SizeOf();
             byte[] m_array = new byte[structSize];
             IntPtr ptr = Marshal.AllocHGlobal( structSize );
-            Marshal.StructureToPtr( this, ptr, true );
+            Marshal.StructureToPtr( this, ptr, false );
             for ( int i = 0; i < structSize; i++ )
             {
                 m_array[i] = Marshal.ReadByte( ptr, i );

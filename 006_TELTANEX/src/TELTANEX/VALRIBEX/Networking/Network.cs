@@ -365,12 +365,13 @@ namespace TELTANEX.VALRIBEX.Networking
 		public void OpenTCPConnection(string ipAddr, ushort serverPort, ushort nodeAddr, bool connectOnDiscovery, int connectionTimeout, byte[] appGuid)
 		{
 			if (ipAddr == null || ipAddr == "") throw new Exception("The call OpenTCPConnection was passed an empty ipAddr.  This parameter must be set for this call.");
+			IPAddress localAddr = IPAddress.Parse(ipAddr);
 			lock(this._Connections)
 			{
 				int connectNum = this.OpenConnection();
 				ConnectionItem	ci = (ConnectionItem)this._Connections[connectNum];
 
-				ci._Protocol = new IQTCP(IPAddress.Parse(ipAddr), serverPort, nodeAddr, connectOnDiscovery, connectionTimeout, appGuid);
+				ci._Protocol = new IQTCP(localAddr, serverPort, nodeAddr, connectOnDiscovery, connectionTimeout, appGuid);
 				((IQTCP)ci._Protocol).ConnectionActive		+= new IQTCP.ConnectionActiveHandler(this.ConnectionActive);
 				((IQTCP)ci._Protocol).ConnectionInactive		+= new IQTCP.ConnectionInactiveHandler(this.ConnectionInactive);
 				((IQTCP)ci._Protocol).NodeAddressChanged		+= new IQTCP.NodeAddressChangedHandler(this.Network_NodeAddressChanged);
@@ -921,7 +922,7 @@ namespace TELTANEX.VALRIBEX.Networking
 		public void GetNetworkInfoString(ushort AnAddr,
 			ref byte[] ASerialNr,
 			ref bool Connected,
-			string NetInfoSt)
+			ref string NetInfoSt)
 		{
 			lock(this._Connections)
 			{

@@ -104,8 +104,14 @@ namespace TELTANEX.VALRIBEX.Networking
             MessageBox.Show(dump, "Catastrophic Failure: Exception '" + ex.GetType().ToString() + "'", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
             LogEntry li = new LogEntry(0, logType.Error, logCategory.Application, logPriority.High, DateTime.Now, "Catastrophic Failure: Exception '" + ex.GetType().ToString() + "'", dump);
             GlobalLock.WaitOne();
-            InsertRow(li);
-            GlobalLock.ReleaseMutex();
+            try
+            {
+                InsertRow(li);
+            }
+            finally
+            {
+                GlobalLock.ReleaseMutex();
+            }
         }
 
         public static string Log(Exception ex)
@@ -138,8 +144,14 @@ namespace TELTANEX.VALRIBEX.Networking
         private static void _Log(LogEntry li, bool report)
         {
             GlobalLock.WaitOne();
-            InsertRow(li);
-            GlobalLock.ReleaseMutex();
+            try
+            {
+                InsertRow(li);
+            }
+            finally
+            {
+                GlobalLock.ReleaseMutex();
+            }
             bool sendEmail = Preferences.SendEmail;
             if (_Threading)
             {

@@ -134,7 +134,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				}
 
 				// Read the next report of data in
-				byte[] temp = new byte[myUSB.myHIDP_CAPS.OutputReportByteLength];
+				byte[] temp = new byte[myUSB.myHIDP_CAPS.InputReportByteLength];
 				myUSB.CT_ReadFile(temp, temp.Length, nTimeout);
 
 				// Push any data bytes onto the queue
