@@ -200,6 +200,15 @@ public class StorageTests : TSeriesPeers
 		en.UnitPosition = 1;
 		Assert.Equal((byte)3, en.Value);
 		Assert.Equal(4.0, en.UnitValue);
+		// unit values that fall: the nearest entry, the first one included
+		StateVariableTS down = new StateVariableTS(null, eSvValueTypes.sv8);
+		down._ControlLaw = (int)eSvControlLaw.Enumerated;
+		down.UnitValues = new double[] { 4, 2, 1, 0.5 };
+		down.Min = (byte)0; down.Max = (byte)3;
+		down.UnitValue = 1.1;
+		Assert.Equal((byte)2, down.Value);
+		down.UnitValue = 3.5;
+		Assert.Equal((byte)0, down.Value);
 
 		StateVariableTS es = new StateVariableTS(null, eSvValueTypes.sv8);
 		es._ControlLaw = (int)eSvControlLaw.EnumeratedString;
@@ -284,6 +293,22 @@ public class StorageTests : TSeriesPeers
 		Assert.Equal("UTILITY", loaded.VirtualDevices[1].Objects[0x101].Name);
 		Assert.Equal("3.10", loaded.NodeManager.SoftwareVersion);
 		Assert.Equal(eAction.Scene, loaded.NodeManager.VenueTable[3].Actions[(ushort)2].LocalAction);
+
+		// a string that may not be written is saved in binary form and loaded back as it was
+		StateVariableTS name = new StateVariableTS(o, eSvValueTypes.UTF8_String);
+		name.Value = "Left";
+		name.ControlCompatibility = eControlCompatibility.SPECIAL;
+		StringWriter xml = new StringWriter();
+		name.ToXml(new XmlTextWriter(xml));
+		StateVariableTS back = new StateVariableTS(o, eSvValueTypes.UTF8_String);
+		back.FromXml(new XmlTextReader(new StringReader(xml.ToString())));
+		Assert.Equal("Left", back.Value);
+
+		// a state variable that can't be written fails the save
+		StateVariableTS block = new StateVariableTS(o, eSvValueTypes.Byte_Array);
+		block.ID = 99;
+		o.StateVariables.Add(block);
+		Assert.False(node.SaveXml(file));
 	}
 
 	[Fact]

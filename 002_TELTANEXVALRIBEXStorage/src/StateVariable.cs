@@ -227,6 +227,7 @@ public abstract class StateVariable : IDisposable
     	catch (Exception e)
     	{
     		TeltaNexLog.Log(e);
+    		throw;
     	} // catch
     }
     
@@ -1214,11 +1215,11 @@ public abstract class StateVariable : IDisposable
             {
                 int iVallen = _UnitValues.Length-1;
                 iRetVal = (int)-1;
-                for (i = iVallen; i > 0; i--)
+                for (i = iVallen; i >= 0; i--)
                 {
                     if (_UnitValues[i] == val) {iRetVal=i; break;}
-                    if (i - 1 > 0)
-                        dRange = _UnitValues[i] - _UnitValues[i-1];
+                    if (i - 1 >= 0)
+                        dRange = _UnitValues[i-1] - _UnitValues[i];
                     double l = Math.Abs(_UnitValues[i] - val);
                     if (l <= dRange)
                     {
@@ -1672,11 +1673,11 @@ public abstract class StateVariable : IDisposable
                 newVal = val;
             }
             else
-            {	// don't forget the terminator character
-            	int iStrLen = ((System.Byte[])val).Length;
-            	char[] arrChars = new char[iStrLen + 1]; // false string term = 0x0000
+            {	// as Cast to Byte_Array writes it: length word, each character and a 0, then the 0,0 terminator
+            	int iStrLen = (((System.Byte[])val).Length - 4) / 2;
+            	char[] arrChars = new char[iStrLen];
             	for (int i = 0; i < iStrLen; i++)
-            		arrChars[i] = (char)((System.Byte[])val)[i];
+            		arrChars[i] = (char)((System.Byte[])val)[2 + i * 2];
             	string newString = new string(arrChars);
                 newVal = newString;
             }
