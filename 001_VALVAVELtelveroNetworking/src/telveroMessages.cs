@@ -2975,19 +2975,19 @@ namespace VALVAVEL.telvero.Networking
             public Int16 nMessageType = M_ConfigReplyOutputNames.MessageID;
             public byte nProgramNum;
             /// <summary>
-            /// SizeConst gives the flattened element count, 6 x 11 = 66 bytes.
+            /// Six names of 11 bytes, one after another: name i starts at Names[i * 11].
             /// </summary>
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = (6 * 11))]
-            public byte[,] Names = new byte[6, 11];
+            public byte[] Names = new byte[6 * 11];
 
             public override string ToString()
             {
                 String s = "nProgramNum = " + nProgramNum;
-                // Prints only element [i, 0] of each row, as a number, with no line break between
-                // rows.
+                // Prints only the first byte of each name, as a number, with no line break between
+                // names.
                 for (byte i = 0; i < 6; i++)
                 {
-                    s += "Names[" + i + "] = " + Names[i, 0].ToString();
+                    s += "Names[" + i + "] = " + Names[i * 11].ToString();
                 }
                 return s;
             }
@@ -3028,14 +3028,14 @@ namespace VALVAVEL.telvero.Networking
 
             public Int16 nMessageType = M_ConfigReplyCurrentOutputNames.MessageID;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = (6 * 11))]
-            public byte[,] Names = new byte[6, 11];
+            public byte[] Names = new byte[6 * 11];
 
             public override string ToString()
             {
                 String s = "";
                 for (byte i = 0; i < 6; i++)
                 {
-                    s += "Names[" + i + "] = " + Names[i, 0].ToString();
+                    s += "Names[" + i + "] = " + Names[i * 11].ToString();
                 }
                 return s;
             }
@@ -3361,7 +3361,7 @@ namespace VALVAVEL.telvero.Networking
             public static Int16 MessageID { get { return 0x9A; } }
             public static String MessageName { get { return "MSG_PARAM_REPLY_PROMPT_STRING"; } }
             public static Int16 MinLength { get { return 4; } }
-            public static Int16 MaxLength { get { return 4; } }
+            public static Int16 MaxLength { get { return MessageHelpers.MaxFrameSize; } }
 
             public Int16 nMessageType = M_ParamReplyPromptString.MessageID;
             public byte nCfx;

@@ -667,7 +667,7 @@ namespace VALVAVEL.telvero.Networking
             char[] chars = new char[nLength];
             sNames[i].ToCharArray().CopyTo(chars, 0);
             for (byte j = 0; j < (nLength > 11 ? 11 : nLength); j++)
-              Message.Names[i, j] = (byte)chars[j];
+              Message.Names[i * 11 + j] = (byte)chars[j];
           }
 
           Trace.TraceMessageItem TraceItem = null;
@@ -713,7 +713,7 @@ namespace VALVAVEL.telvero.Networking
             sNames[i].ToCharArray().CopyTo(chars, 0);
 
             for (byte j = 0; j < (nLength > 11 ? 11 : nLength); j++)
-              Message.Names[i, j] = (byte)chars[j];
+              Message.Names[i * 11 + j] = (byte)chars[j];
           }
 
           Trace.TraceMessageItem TraceItem = null;

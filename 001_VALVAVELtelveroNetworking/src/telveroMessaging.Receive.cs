@@ -49,9 +49,9 @@ namespace VALVAVEL.telvero.Networking
 		/// Fills the message class of the frame and raises its event with the message's fields as the
 		/// delegate lays them out, followed by the frame's destination d, source s and delivery g.
 		/// Counts the message does not carry come from the frame length. Returns the filled message.
-		/// The three messages that return null are read from the frame's bytes directly: their classes
-		/// hold an array of classes without a marshalled size, or a two-dimensional array, which the
-		/// marshaller cannot fill.
+		/// The three messages that return null are read from the frame's bytes directly; the class of
+		/// SysconReplyConfig holds an array of classes without a marshalled size, which the marshaller
+		/// cannot fill.
 		/// </summary>
 		private object Raise(M.MSGS type, FRAME f, byte d, byte s, bool g)
 		{
