@@ -766,11 +766,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				{
 					if(n.NodeAddr == Frame.Header.Src.node) 
 					{
-						if(ConnectionInactive != null)
-						{
-							ConnectionInactive(this, n.NodeAddr);
-						}
-						RemoveNode(n.NodeAddr, n.SerialNr);
+						FireConnectionInactive(n);
 						break;
 					}
 				}
@@ -1139,11 +1135,7 @@ namespace TELTANEX.VALRIBEX.Networking
 				}
 				foreach(IQNetNode n in DeadNodes)
 				{
-					if(ConnectionInactive != null) 
-					{
-						ConnectionInactive(this, n.NodeAddr);
-					}
-					RemoveNode(n.NodeAddr, n.SerialNr);
+					FireConnectionInactive(n);
 				}
 			}
 		}

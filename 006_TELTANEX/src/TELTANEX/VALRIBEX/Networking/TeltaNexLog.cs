@@ -483,11 +483,11 @@ namespace TELTANEX.VALRIBEX.Networking
             {
                 info.Create();
             }
-            string dump = path + "EventLogErrors.txt";
+            string errorFile = path + "EventLogErrors.txt";
             StreamWriter writer;
             try
             {
-                writer = new StreamWriter(new FileStream(dump, FileMode.Append, FileAccess.Write, FileShare.Read));
+                writer = new StreamWriter(new FileStream(errorFile, FileMode.Append, FileAccess.Write, FileShare.Read));
             }
             catch (IOException)
             {
